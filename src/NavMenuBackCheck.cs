@@ -1,0 +1,10 @@
+public class NavMenuBackCheck : ANavMenu
+{
+	/// <summary>
+	/// Hides every navigation menu through the shared NavMenuManager instance.
+	/// </summary>
+	public void AllHide()
+	{
+		SimpleSingleton<NavMenuManager>.GetInstance.HideAll();
+	}
+}

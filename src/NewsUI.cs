@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// News button with an unread badge whose width follows the digit count.
+/// </summary>
+public class NewsUI : MonoBehaviour
+{
+    public UIButton NewsIcon;
+
+    public UISprite BadgeBackground;
+    public UILabel BadgeNum;
+    
+
+	// Use this for initialization
+	void Start ()
+    {
+        Refresh();
+    }
+
+    public void Refresh()
+    {
+        // With no news the button is disabled and no badge shows.
+        if(MonoSingleton<UserDataModel>.GetInstance.newslist.NewsList.Count > 0)
+        {
+            NewsIcon.isEnabled = true;
+
+            int num = MonoSingleton<UserDataModel>.GetInstance.newslist.GetNotReadCount();
+            // Counts above 99 show "99+" at width 88; two digits use 66, one digit 44, and zero
+            // hides the badge.
+            if(num > 99)
+            {
+                BadgeBackground.gameObject.SetActive(true);
+                BadgeBackground.SetDimensions(88, BadgeBackground.height);
+                BadgeNum.text = "99+";
+            }
+            else if(num > 9)
+            {
+                BadgeBackground.gameObject.SetActive(true);
+                BadgeBackground.SetDimensions(66, BadgeBackground.height);
+                BadgeNum.text = num.ToString();
+            }
+            else if(num > 0)
+            {
+                BadgeBackground.gameObject.SetActive(true);
+                BadgeBackground.SetDimensions(44, BadgeBackground.height);
+                BadgeNum.text = num.ToString();
+            }
+            else
+            {
+                BadgeBackground.gameObject.SetActive(false);
+            }
+
+        }
+        else
+        {
+            NewsIcon.isEnabled = false;
+
+            BadgeBackground.gameObject.SetActive(false);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpriteStampCategory : MonoBehaviour 
+{
+	[HideInInspector]
+	public SpriteStampPackage Package;
+	
+	public UITexture Icon;
+}
