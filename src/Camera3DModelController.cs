@@ -1,4 +1,5 @@
 using UnityEngine;
+using FastGesture;
 
 /// <summary>
 /// Rotate and Move Camera 3D Model base on Gesture.

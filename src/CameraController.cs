@@ -58,8 +58,8 @@ public class CameraController : MonoBehaviour {
 	IEnumerator DelayedStart()
 	{
 		TextureTransform = TextureObj.transform;
-		DebugValuesWatcher.AddDebugValue(this,x=>x.InvertTextureVertically,1);
-		DebugValuesWatcher.AddDebugValue(this,x=>x.InvertTextureHorizontally,1);
+		DebugValuesWatcher.AddDebugValue<CameraController, bool>(this,x=>x.InvertTextureVertically,1);
+		DebugValuesWatcher.AddDebugValue<CameraController, bool>(this,x=>x.InvertTextureHorizontally,1);
 
 		setCameraButtonsActive(false);
 		

@@ -1,4 +1,5 @@
 using UnityEngine;
+using FastGesture;
 
 public abstract class Stamp : MonoBehaviour
 {

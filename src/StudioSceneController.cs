@@ -116,7 +116,7 @@ public class StudioSceneController : ASceneController
             yield return new WaitForSeconds(MergeTimer);
 
             // レイヤービューの時はキャプチャしないように（walkaround用）
-            while(SimpleSingleton<LibraryController>.GetInstance.CurrentLibrary != LibraryController.LibraryType.NONE)
+            while(SimpleSingleton<LibraryController>.GetInstance.CurrentLibrary != LibraryController.Libraries.None)
             {
                 yield return 0;
             }

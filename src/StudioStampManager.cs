@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using FastGesture;
 
 /// <summary>
 /// Owns the placed stamps: selection, depth order, drag, pinch and twist gestures, deletion over

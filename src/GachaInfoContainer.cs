@@ -1,0 +1,6 @@
+/// <summary>
+/// Gacha master kept on UserDataModel; nothing in the game loads or reads it.
+/// </summary>
+public class GachaInfoContainer
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Banner master kept on UserDataModel; nothing in the game loads or reads it.
+/// </summary>
+public class MasterBannerConstainer
+{
+}
