@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The main scene: its buttons, the news badge and every menu NavMenuManager shows, each wired as
-/// its script reads it.
+/// The main scene: its buttons, the news badge, the support links window and every menu
+/// NavMenuManager shows, each wired as its script reads it.
 /// </summary>
 public static class MainScene
 {
@@ -26,6 +26,19 @@ public static class MainScene
         Make.Button(root, "BtnOption", "Options", ui, "ShowOptionMenu");
         Make.Button(root, "BtnDevice", "Data", ui, "ShowDeviceMenu");
         Make.Button(root, "BtnSupport", "Support", ui, "ShowSupportMenu");
+        GameObject linkWindow = Make.Child(root, "SupportWindow", false);
+        linkWindow.AddComponent<UIPanel>();
+        TweenAlpha fade = linkWindow.AddComponent<TweenAlpha>();
+        fade.from = 0f;
+        fade.duration = 0.3f;
+        fade.enabled = false;
+        SupportController links = controllers.AddComponent<SupportController>();
+        links.VisualTween = fade;
+        Make.Button(root, "BtnLinks", "Links", links, "OnClick_SupportButton");
+        Make.Button(linkWindow, "BtnInformation", "Information", links, "OnClick_Information");
+        Make.Button(linkWindow, "BtnPrivacyPolicy", "Privacy policy", links, "OnClick_PrivacyPolicy");
+        Make.Button(linkWindow, "BtnInquiry", "Contact us", links, "OnClick_Inquiry");
+        Make.Button(linkWindow, "BtnLinksClose", "Close", links, "OnClick_CloseSupport");
 
         nav.Background = Make.Sprite(root, "Background", "menu_bg").gameObject;
         nav.BaseDepth = 5;

@@ -103,6 +103,39 @@ public static class Make
         }
         return go.AddComponent<T>();
     }
+
+    /// <summary>
+    /// The medal shop's menus as each scene's UI controller (ui) opens them: the age check, the
+    /// reminder for under 20s (its OK calls ui's ShowPurchaseMenu), the shop and its confirmation.
+    /// </summary>
+    public static (ANavMenu, ANavMenu, ANavMenu, NavMenuPurchaseConfirm) MedalShopMenus(GameObject menus, NavMenuManager nav, Component ui)
+    {
+        NavMenuAgeConfirm age = Menu<NavMenuAgeConfirm>(menus, "AgeConfirmMenu", "How old are you?");
+        Button(age.gameObject, "BtnUnder16", "15 or under", age, "OnClickLess16");
+        Button(age.gameObject, "Btn16To19", "16 to 19", age, "OnClickLess19");
+        Button(age.gameObject, "BtnOver20", "20 or over", age, "OnCLickMoreThan20");
+        Button(age.gameObject, "BtnAgeConfirmBack", "Back", nav, "HideMenu");
+
+        NavMenuConfirmAgeAgain ageAgain = Menu<NavMenuConfirmAgeAgain>(menus, "AgeConfirmAgainMenu", "Before you buy");
+        Label(ageAgain.gameObject, "Message", "Under 20s need the consent of a parent or guardian to buy medals.");
+        Button(ageAgain.gameObject, "BtnAgeAgainOK", "I have consent", ui, "ShowPurchaseMenu");
+        Button(ageAgain.gameObject, "BtnAgeAgainBack", "Back", nav, "HideMenu");
+
+        NavMenuPurchase purchase = Menu<NavMenuPurchase>(menus, "PurchaseMenu", "Medal shop");
+        purchase.TotalMedalLabel = Label(purchase.gameObject, "TotalMedalLabel");
+        purchase.ItemParent = Add<UIGrid>(purchase.gameObject, "Grid");
+        purchase.ItemParent.maxPerLine = 1;
+        purchase.ItemParent.cellHeight = 100f;
+        Button(purchase.gameObject, "BtnPurchaseBack", "Back", nav, "HideMenu");
+
+        NavMenuPurchaseConfirm confirm = Menu<NavMenuPurchaseConfirm>(menus, "PurchaseConfirmMenu", "Confirm");
+        confirm.ParentMenu = purchase;
+        confirm.IconSprite = Sprite(confirm.gameObject, "IconSprite", "icon_c_04");
+        confirm.ContentsLabel = Label(confirm.gameObject, "ContentsLabel");
+        Button(confirm.gameObject, "BtnBuy", "Buy", confirm, "OnClickBuy");
+        Button(confirm.gameObject, "BtnPurchaseCancel", "Cancel", nav, "HideMenu");
+        return (age, ageAgain, purchase, confirm);
+    }
 }
 
 /// <summary>
@@ -121,14 +154,84 @@ public class OnClickWiring : MonoBehaviour
         {
             return;
         }
-        MethodInfo m = Target.GetType().GetMethod(Method, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+        Call(Target, Method);
+    }
+
+    /// <summary>
+    /// Calls target's public method that takes no arguments; an exception is logged.
+    /// </summary>
+    public static void Call(Component target, string method)
+    {
+        MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
         try
         {
-            m.Invoke(Target, BindingFlags.DoNotWrapExceptions, null, null, null);
+            m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
         catch (Exception e)
         {
             UnityEngine.Debug.LogException(e);
+        }
+    }
+}
+
+/// <summary>
+/// The On Press and On Release lists of an NGUI event trigger: a press that UICamera reports on
+/// this object calls target's Press method, and the release that ends it calls Release.
+/// </summary>
+public class PressWiring : MonoBehaviour
+{
+    public Component Target;
+    public string Press;
+    public string Release;
+    private bool held;
+
+    private void OnEnable()
+    {
+        UICamera.onPress += OnUIPress;
+    }
+
+    private void OnDisable()
+    {
+        UICamera.onPress -= OnUIPress;
+        held = false;
+    }
+
+    private void OnUIPress(GameObject go, bool pressed)
+    {
+        if (pressed != held && (!pressed || go == gameObject))
+        {
+            held = pressed;
+            OnClickWiring.Call(Target, pressed ? Press : Release);
+        }
+    }
+}
+
+/// <summary>
+/// The On Drag Over and On Drag Out lists of an NGUI event trigger: while a press is held, the
+/// pointer entering this object's box calls target's Over method, and leaving it (or lifting the
+/// press) calls Out.
+/// </summary>
+public class HoverWiring : MonoBehaviour
+{
+    public Component Target;
+    public string Over;
+    public string Out;
+    private bool over;
+
+    private void Update()
+    {
+        bool now = false;
+        if (Input.GetMouseButton(0))
+        {
+            foreach (RaycastHit hit in Physics.RaycastAll(UICamera.mainCamera.ScreenPointToRay(Input.mousePosition), float.MaxValue))
+            {
+                now |= hit.collider.gameObject == gameObject;
+            }
+        }
+        if (now != over)
+        {
+            over = now;
+            OnClickWiring.Call(Target, now ? Over : Out);
         }
     }
 }

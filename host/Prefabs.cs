@@ -9,6 +9,7 @@ public static class Prefabs
     {
         GameObject container = Make.Root("BaseContainer", false);
         container.AddComponent<InvokableBaseContainer>();
+        container.AddComponent<PictureData>();
         Player.RegisterPrefab(Constants.Prefab_BaseContainer, container);
 
         GameObject debugMenu = Make.Root("DebugMenu", false);

@@ -60,6 +60,7 @@ public static class Printer
         {
             Print(root, 0, sb);
         }
+        sb.Append(CameraScene.Models());
         DebugMenu menu = Object.FindObjectOfType<DebugMenu>();
         if (menu != null && menu.IsDisplayed)
         {
@@ -118,7 +119,12 @@ public static class Printer
         if (texture != null && texture.enabled)
         {
             Texture t = texture.mainTexture;
-            sb.Append(t != null ? " [texture " + t.width + "x" + t.height + "]" : " [texture none]");
+            sb.Append(t != null ? " [texture " + t.width + "x" + t.height + (t is WebCamTexture ? " " + ((WebCamTexture)t).deviceName : "") + "]" : " [texture none]");
+            Rect uv = texture.uvRect;
+            if (t != null && (uv.width < 1f || uv.height < 1f))
+            {
+                sb.Append(string.Format(" [cropped to {0:0.00},{1:0.00} {2:0.00}x{3:0.00}, shown {4}x{5}]", uv.x, uv.y, uv.width, uv.height, texture.width, texture.height));
+            }
         }
         UIToggle toggle = go.GetComponent<UIToggle>();
         if (toggle != null)

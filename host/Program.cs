@@ -1,7 +1,8 @@
-// The start: the Unity player's part. Starts the game server stand-in in-process and points the
-// game at it (http_proxy, unless already set), registers the scenes and prefabs, loads TopScene,
-// then reads the user's actions from standard input, one a line. After each action it runs the
-// frames the game needs and prints what the screen shows.
+// The start: the Unity player's part. Starts the game server stand-in in-process (its accounts kept
+// in GAMESERVER_STATE, default ./gameserver.json) and points the game at it (http_proxy, unless
+// already set), registers the scenes and prefabs, loads TopScene, then reads the user's actions
+// from standard input, one a line. After each action it runs the frames the game needs and prints
+// what the screen shows.
 //
 // Actions (screen points are pixels of the 1280x720 screen, origin bottom-left):
 //   tap <Object>[#n] [<Method>]  the n-th (default first) active object of that name (a clone
@@ -16,7 +17,7 @@
 //   frames <n>                   runs exactly n frames (1/30 s each) and nothing more
 //   show                         prints the screen again
 //   quit                         ends (so does the end of the input)
-// Lines that are empty or start with # are skipped. A long press in the lower-left corner opens
+// Lines that are empty or start with # are skipped. A long press in the upper-left corner opens
 // the debug menu: press 20 600, wait 1, release.
 using System;
 using System.Collections.Generic;
@@ -28,11 +29,16 @@ public static class Program
     private const int QuietFrames = 30;
     private const int TouchFrames = 3;
     private const int MaxFrames = 900;
+    private const int MaxWaitMilliseconds = 30000;
 
     public static void Main()
     {
         if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")))
         {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAMESERVER_STATE")))
+            {
+                Environment.SetEnvironmentVariable("GAMESERVER_STATE", System.IO.Path.GetFullPath("gameserver.json"));
+            }
             Environment.SetEnvironmentVariable("http_proxy", GameServer.StandIn.Start());
         }
         Register();
@@ -115,11 +121,12 @@ public static class Program
         Player.RegisterScene(Constants.Scene_Top, TopScene.Build);
         Player.RegisterScene(Constants.Scene_Main, MainScene.Build);
         Player.RegisterScene(Constants.Scene_Loading, LoadingScene.Build);
-        Player.RegisterScene(Constants.Scene_Camera, () => Make.UIRoot().SetActive(true));
-        Player.RegisterScene(Constants.Scene_Crop, () => Make.UIRoot().SetActive(true));
-        Player.RegisterScene(Constants.Scene_Studio, () => Make.UIRoot().SetActive(true));
+        CameraScene.Register();
+        Player.RegisterScene(Constants.Scene_Crop, CropScene.Build);
+        Player.RegisterScene(Constants.Scene_Studio, StudioScene.Build);
         Player.RegisterScene(Constants.Scene_Maintenance, MaintenanceScene.Build);
         Prefabs.Register();
+        StudioScene.RegisterPackages();
     }
 
     /// <summary>
@@ -130,9 +137,16 @@ public static class Program
     public static void Settle(int quietFrames)
     {
         int quiet = 0;
-        for (int i = 0; i < MaxFrames && quiet < quietFrames; i++)
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        for (int i = 0; i < MaxFrames && quiet < quietFrames && clock.ElapsedMilliseconds < MaxWaitMilliseconds; i++)
         {
             Frames(1);
+            if (HTTP.Request.Pending > 0)
+            {
+                // A frame spent waiting for the server's answer does not count (a slow machine).
+                i--;
+                System.Threading.Thread.Sleep(2);
+            }
             quiet = Busy() ? 0 : quiet + 1;
         }
     }

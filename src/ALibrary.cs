@@ -59,11 +59,15 @@ public abstract class ALibrary : MonoBehaviour
     }
 
     /// <summary>
-    /// Free or not sold: None; bought: Open; otherwise locked until bought.
+    /// Not in the shop: Error; free: None; bought: Open; otherwise locked until bought.
     /// </summary>
     protected LockScreenController.LockMode GetLockMode(ShopItemModel item)
     {
-        if (item == null || item.consume_num <= 0)
+        if (item == null)
+        {
+            return LockScreenController.LockMode.Error;
+        }
+        if (item.consume_num <= 0)
         {
             return LockScreenController.LockMode.None;
         }

@@ -42,6 +42,11 @@ public abstract class ANavMenu : MonoBehaviour
     private UIPanel Panel;
     private Vector3 HomePosition;
     private Vector3 HomeScale;
+    /// <summary>
+    /// Counts the animations started; a running one stops once a newer one starts, so the menu's
+    /// other coroutines (a banner download) are left alone.
+    /// </summary>
+    private int AnimRun;
 
     protected virtual void Awake()
     {
@@ -89,7 +94,7 @@ public abstract class ANavMenu : MonoBehaviour
 
     private void Play(int anim, bool show)
     {
-        StopAllCoroutines();
+        AnimRun++;
         if (anim == 0 || !gameObject.activeSelf)
         {
             Place(anim, 1f);
@@ -97,10 +102,10 @@ public abstract class ANavMenu : MonoBehaviour
             gameObject.SetActive(show);
             return;
         }
-        StartCoroutine(Play_IE(anim, show));
+        StartCoroutine(Play_IE(anim, show, AnimRun));
     }
 
-    private IEnumerator Play_IE(int anim, bool show)
+    private IEnumerator Play_IE(int anim, bool show, int run)
     {
         IsPlayingAnim = true;
         float duration = SimpleSingleton<NavMenuManager>.GetInstance.AnimDuration;
@@ -108,6 +113,10 @@ public abstract class ANavMenu : MonoBehaviour
         {
             Place(anim, show ? time / duration : 1f - time / duration);
             yield return 0;
+            if (run != AnimRun)
+            {
+                yield break;
+            }
         }
         Place(anim, 1f);
         IsPlayingAnim = false;

@@ -30,8 +30,8 @@ public class AssetBundleSceneController : ASceneController
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         bundleDownloader.OnWWWError += OnWWWError;
         bundleDownloader.OnParseError += OnManifestError;
-        // An API load error goes straight back to the top scene with no dialog.
-        apiDataloader.OnError += OnPressedOkAfterError;
+        // An API load error opens the network error dialog, whose OK goes back to the top scene.
+        apiDataloader.OnError += () => OnError(Localization.Get("AssetBundle_NetError"));
 
         // プログレスバーは隠しておく
         GagueTop.SetActive(false);

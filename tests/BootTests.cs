@@ -24,4 +24,20 @@ public class BootTests
         Assert.Equal(uuid, PlayerPrefs.GetString("uuid", ""));
         Assert.True(MonoSingleton<UserDataModel>.GetInstance.userAccount.isLogin());
     }
+
+    [Fact]
+    public void AFailedCallOpensTheErrorDialogWhoseOKReloadsTheTopScene()
+    {
+        string data = Directory.CreateTempSubdirectory("game").FullName;
+        TestGame.Boot(data);
+        TestGame.Server.FindUser(PlayerPrefs.GetString("uuid", "")).Password = "moved";
+        TestGame.Load(Constants.Scene_Top, data);
+        AssetBundleSceneController top = Object.FindObjectOfType<AssetBundleSceneController>();
+        Assert.Contains("TextLabel: \"" + Localization.Get("AssetBundle_NetError"), TestGame.Screen);
+
+        TestGame.Tap("BtnOK");
+        Assert.Equal(Constants.Scene_Top, Application.loadedLevelName);
+        Assert.NotSame(top, Object.FindObjectOfType<AssetBundleSceneController>());
+        Assert.Contains("OKWindow", TestGame.Screen);
+    }
 }

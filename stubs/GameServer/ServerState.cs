@@ -1,6 +1,7 @@
 // The game server stand-in: its in-memory state (users, sessions, items, purchases, migration
 // codes, the maintenance and version switches) and its master data (items, shop, news, texts).
 using System.Security.Cryptography;
+using System.Text.Json;
 
 namespace GameServer
 {
@@ -67,7 +68,8 @@ namespace GameServer
         internal const int KindPackage = 4;
 
         /// <summary>
-        /// When on, every answer carries "maintenance"; only admin users are let through.
+        /// When on, every answer until MaintenanceEnd carries "maintenance"; only admin users are
+        /// let through.
         /// </summary>
         public bool Maintenance;
         public DateTime MaintenanceStart = DateTime.Now;
@@ -84,6 +86,9 @@ namespace GameServer
         private readonly List<User> users = new List<User>();
         private readonly Dictionary<string, User> sessions = new Dictionary<string, User>();
         private readonly Dictionary<string, User> migrationCodes = new Dictionary<string, User>();
+        private static readonly JsonSerializerOptions FileJson = new JsonSerializerOptions { IncludeFields = true };
+        private string file;
+        private string saved;
 
         internal static readonly Dictionary<string, string> ItemNames = new Dictionary<string, string>
         {
@@ -109,6 +114,7 @@ namespace GameServer
             new ShopItem(4, KindPackage, "StampPack02", "Stamp Pack 02", 150),
             new ShopItem(5, KindPackage, "FramePack01", "Frame Pack 01", 0),
             new ShopItem(6, KindPackage, "CharaPack01", "Character Pack 01", 0),
+            new ShopItem(12, KindPackage, "PenPack01", "Pen Pack 01", 0),
             new ShopItem(7, KindCharacter, "Model01", "Model 01", 0),
             new ShopItem(8, KindCharacter, "Model02", "Model 02", 0),
             new ShopItem(9, KindCharacter, "Model03", "Model 03", 200),
@@ -124,7 +130,7 @@ namespace GameServer
         internal static readonly object[] News =
         {
             new { id = 1, kind = 5, title = "Welcome", text = "Thank you for playing. Take photos with your favourite models!", force_view = 1, banner_id = 0, date = "2016/04/01", image = "", url = "" },
-            new { id = 2, kind = 6, title = "New stamps", text = "A new stamp pack is in the shop.", force_view = 0, banner_id = 1, date = "2016/04/02", image = "banner01.png", url = "http://gameapi.example/images/banner/banner01.png" },
+            new { id = 2, kind = 6, title = "New stamps", text = "A new stamp pack is in the shop.", force_view = 1, banner_id = 1, date = "2016/04/02", image = "banner01.png", url = "http://gameapi.example/images/banner/banner01.png" },
             new { id = 3, kind = 7, title = "Maintenance notice", text = "A short maintenance is planned next week.", force_view = 0, banner_id = 0, date = "2016/04/03", image = "", url = "" },
         };
 
@@ -144,6 +150,37 @@ namespace GameServer
             information_max_view_count = 5,
             answer_time_limit = 60,
         };
+
+        /// <summary>
+        /// Keeps the accounts (with their items, purchases and codes) in this JSON file: loads what
+        /// it holds, if it exists; Save writes them back.
+        /// </summary>
+        internal void UseFile(string path)
+        {
+            file = path;
+            if (File.Exists(path))
+            {
+                saved = File.ReadAllText(path);
+                users.AddRange(JsonSerializer.Deserialize<List<User>>(saved, FileJson));
+                foreach (User user in users.FindAll(u => u.MigrationCode != null))
+                {
+                    migrationCodes[user.MigrationCode] = user;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes the accounts to the file, when one is in use and they changed.
+        /// </summary>
+        internal void Save()
+        {
+            string json = file != null ? JsonSerializer.Serialize(users, FileJson) : null;
+            if (json != saved)
+            {
+                File.WriteAllText(file, json);
+                saved = json;
+            }
+        }
 
         /// <summary>
         /// The account with this uuid, or null.

@@ -88,6 +88,11 @@ namespace GameServer
             { "debug/set_action_point", c => SetUser(c, u => u.ActionPoint = c.Int("action_point")) },
             { "debug/tutorial_reset", c => SetUser(c, u => u.Tutorial = 0) },
             { "debug/tutorial_finish", c => SetUser(c, u => u.Tutorial = 999) },
+            { "debug/login_reset", c => new { } },
+            { "debug/campaign_code_reset", c => new { } },
+            { "debug/invite_reset", c => new { } },
+            { "debug/present_send", c => new { } },
+            { "debug/cache_clear", c => new { } },
         };
 
         /// <summary>
@@ -109,7 +114,8 @@ namespace GameServer
 
         /// <summary>
         /// Builds the server. Settings (environment or command line): urls, GAMESERVER_VERSION,
-        /// GAMESERVER_MAINTENANCE (1 or true) and GAMESERVER_MAINTENANCE_MESSAGE.
+        /// GAMESERVER_MAINTENANCE (1 or true), GAMESERVER_MAINTENANCE_SECONDS (how long it lasts),
+        /// GAMESERVER_MAINTENANCE_MESSAGE and GAMESERVER_STATE (the file that keeps the accounts).
         /// </summary>
         internal static WebApplication Build(string[] args)
         {
@@ -146,6 +152,14 @@ namespace GameServer
             {
                 State.MaintenanceMessage = message;
             }
+            if (!string.IsNullOrEmpty(config["GAMESERVER_MAINTENANCE_SECONDS"]))
+            {
+                State.MaintenanceEnd = State.MaintenanceStart.AddSeconds(int.Parse(config["GAMESERVER_MAINTENANCE_SECONDS"]));
+            }
+            if (!string.IsNullOrEmpty(config["GAMESERVER_STATE"]))
+            {
+                State.UseFile(config["GAMESERVER_STATE"]);
+            }
         }
 
         private static async Task<IResult> Api(HttpContext context)
@@ -165,7 +179,8 @@ namespace GameServer
                 answer["result"] = true;
                 answer["timestamp"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 answer["version"] = State.Version;
-                if (State.Maintenance)
+                bool maintenance = State.Maintenance && DateTime.Now < State.MaintenanceEnd;
+                if (maintenance)
                 {
                     answer["maintenance"] = new Dictionary<string, object>
                     {
@@ -177,7 +192,7 @@ namespace GameServer
                         { "message", State.MaintenanceMessage },
                     };
                 }
-                if (!State.Maintenance || call.IsAdmin)
+                if (!maintenance || call.IsAdmin)
                 {
                     try
                     {
@@ -188,6 +203,7 @@ namespace GameServer
                         answer["result"] = false;
                         answer["error_code"] = e.Code;
                     }
+                    State.Save();
                 }
             }
             return Results.Text(JsonSerializer.Serialize(answer, Json), "application/json", Encoding.UTF8);

@@ -54,8 +54,14 @@ namespace HTTP
             }
         }
 
+        /// <summary>
+        /// Requests sent and not answered yet (the host waits for them).
+        /// </summary>
+        public static int Pending;
+
         public Coroutine Send(Action<Request> callback)
         {
+            Interlocked.Increment(ref Pending);
             Task task = Task.Run(Run);
             if (runner == null)
             {
@@ -120,6 +126,7 @@ namespace HTTP
                 exception = e;
             }
             Progress = 1f;
+            Interlocked.Decrement(ref Pending);
         }
     }
 

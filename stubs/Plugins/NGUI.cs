@@ -27,10 +27,18 @@ public abstract class UIRect : MonoBehaviour
     }
 
     /// <summary>
-    /// Nothing is laid out by anchors here, so the anchors stay as they were set.
+    /// Lays a widget out on its anchors: over the target widget, edges moved by the absolute
+    /// offsets (positions are not laid out).
     /// </summary>
     public void ResetAnchors()
     {
+        UIWidget self = this as UIWidget;
+        UIWidget target = bottomAnchor.target != null ? bottomAnchor.target.GetComponent<UIWidget>() : null;
+        if (self != null && target != null)
+        {
+            self.width = target.width + rightAnchor.absolute - leftAnchor.absolute;
+            self.height = target.height + topAnchor.absolute - bottomAnchor.absolute;
+        }
     }
 }
 
@@ -116,6 +124,14 @@ public class UIButton : UIButtonColor
 public class UIToggle : MonoBehaviour
 {
     public bool value;
+
+    /// <summary>
+    /// A tap flips the check mark.
+    /// </summary>
+    private void OnClick()
+    {
+        value = !value;
+    }
 }
 
 public class UIProgressBar : MonoBehaviour

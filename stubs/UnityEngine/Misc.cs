@@ -59,23 +59,29 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// A one-shot effect: it plays for Lifetime seconds of game time, then stops by itself.
+    /// </summary>
     public sealed class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
+        private const float Lifetime = 1f;
+        private double stopTime = -1.0;
+
+        public bool isPlaying { get { return Player.time < stopTime; } }
 
         public void Play()
         {
-            isPlaying = true;
+            stopTime = Player.time + Lifetime;
         }
 
         public void Play(bool withChildren)
         {
-            isPlaying = true;
+            Play();
         }
 
         public void Stop(bool withChildren)
         {
-            isPlaying = false;
+            stopTime = -1.0;
         }
 
         public bool IsAlive()
@@ -319,7 +325,7 @@ namespace UnityEngine
 
         public static uint GetTotalReservedMemory()
         {
-            return (uint)Math.Min(uint.MaxValue, GC.GetGCMemoryInfo().TotalCommittedBytes);
+            return (uint)Math.Min(uint.MaxValue, Environment.WorkingSet);
         }
     }
 
