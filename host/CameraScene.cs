@@ -192,38 +192,12 @@ public static class CameraScene
         buy.MedalCountLabel = Make.Label(buy.gameObject, "MedalCountLabel");
         buy.MedalCountLabelFrom = Make.Label(buy.gameObject, "MedalCountLabelFrom");
         buy.MedalCountLabelTo = Make.Label(buy.gameObject, "MedalCountLabelTo");
-        buy.BuyButton = Make.Button(buy.gameObject, "BtnBuy", "Buy", buy, "OnClickBuyButton");
+        buy.BuyButton = Make.Button(buy.gameObject, "BtnShopBuy", "Buy", buy, "OnClickBuyButton");
         Make.Button(buy.gameObject, "BtnMedalAdd", "Get medals", ui, "ShowAgeConfirmMenu");
         Make.Button(buy.gameObject, "BtnModelBuyClose", "Close", nav, "HideMenu");
         ui.DeviceMenu = buy;
 
-        NavMenuAgeConfirm age = Make.Menu<NavMenuAgeConfirm>(menus, "AgeConfirmMenu", "How old are you?");
-        Make.Button(age.gameObject, "BtnUnder16", "15 or under", age, "OnClickLess16");
-        Make.Button(age.gameObject, "Btn16To19", "16 to 19", age, "OnClickLess19");
-        Make.Button(age.gameObject, "BtnOver20", "20 or over", age, "OnCLickMoreThan20");
-        Make.Button(age.gameObject, "BtnAgeConfirmBack", "Back", nav, "HideMenu");
-        ui.AgeConfirmMenu = age;
-
-        NavMenuConfirmAgeAgain ageAgain = Make.Menu<NavMenuConfirmAgeAgain>(menus, "AgeConfirmAgainMenu", "Before you buy");
-        Make.Label(ageAgain.gameObject, "Message", "Under 20s need the consent of a parent or guardian to buy medals.");
-        Make.Button(ageAgain.gameObject, "BtnAgeAgainOK", "I have consent", ui, "ShowPurchaseMenu");
-        Make.Button(ageAgain.gameObject, "BtnAgeAgainBack", "Back", nav, "HideMenu");
-        ui.AgeConfirmAgainMenu = ageAgain;
-
-        NavMenuPurchase purchase = Make.Menu<NavMenuPurchase>(menus, "PurchaseMenu", "Medal shop");
-        purchase.TotalMedalLabel = Make.Label(purchase.gameObject, "TotalMedalLabel");
-        purchase.ItemParent = Make.Add<UIGrid>(purchase.gameObject, "Grid");
-        purchase.ItemParent.maxPerLine = 1;
-        Make.Button(purchase.gameObject, "BtnPurchaseBack", "Back", nav, "HideMenu");
-        ui.PurchaseMenu = purchase;
-
-        NavMenuPurchaseConfirm confirm = Make.Menu<NavMenuPurchaseConfirm>(menus, "PurchaseConfirmMenu", "Confirm");
-        confirm.ParentMenu = purchase;
-        confirm.IconSprite = Make.Sprite(confirm.gameObject, "IconSprite", "icon_c_04");
-        confirm.ContentsLabel = Make.Label(confirm.gameObject, "ContentsLabel");
-        Make.Button(confirm.gameObject, "BtnBuy", "Buy", confirm, "OnClickBuy");
-        Make.Button(confirm.gameObject, "BtnPurchaseCancel", "Cancel", nav, "HideMenu");
-        ui.PurchaseConfirmMenu = confirm;
+        (ui.AgeConfirmMenu, ui.AgeConfirmAgainMenu, ui.PurchaseMenu, ui.PurchaseConfirmMenu) = Make.MedalShopMenus(menus, nav, ui);
     }
 
     /// <summary>

@@ -132,32 +132,7 @@ public static class MainScene
         Make.Button(support.gameObject, "BtnSupportClose", "Close", support, "OnClose");
         ui.SupportMenu = support;
 
-        NavMenuAgeConfirm age = Make.Menu<NavMenuAgeConfirm>(menus, "AgeConfirmMenu", "How old are you?");
-        Make.Button(age.gameObject, "BtnUnder16", "15 or under", age, "OnClickLess16");
-        Make.Button(age.gameObject, "Btn16To19", "16 to 19", age, "OnClickLess19");
-        Make.Button(age.gameObject, "BtnOver20", "20 or over", age, "OnCLickMoreThan20");
-        Make.Button(age.gameObject, "BtnAgeConfirmBack", "Back", nav, "HideMenu");
-        ui.AgeConfirmMenu = age;
-
-        NavMenuConfirmAgeAgain ageAgain = Make.Menu<NavMenuConfirmAgeAgain>(menus, "AgeConfirmAgainMenu", "Before you buy");
-        Make.Label(ageAgain.gameObject, "Message", "Under 20s need the consent of a parent or guardian to buy medals.");
-        Make.Button(ageAgain.gameObject, "BtnAgeAgainOK", "I have consent", ui, "ShowPurchaseMenu");
-        Make.Button(ageAgain.gameObject, "BtnAgeAgainBack", "Back", nav, "HideMenu");
-        ui.AgeConfirmAgainMenu = ageAgain;
-
-        NavMenuPurchase purchase = Make.Menu<NavMenuPurchase>(menus, "PurchaseMenu", "Medal shop");
-        purchase.TotalMedalLabel = Make.Label(purchase.gameObject, "TotalMedalLabel");
-        purchase.ItemParent = Grid(purchase.gameObject);
-        Make.Button(purchase.gameObject, "BtnPurchaseBack", "Back", nav, "HideMenu");
-        ui.PurchaseMenu = purchase;
-
-        NavMenuPurchaseConfirm confirm = Make.Menu<NavMenuPurchaseConfirm>(menus, "PurchaseConfirmMenu", "Confirm");
-        confirm.ParentMenu = purchase;
-        confirm.IconSprite = Make.Sprite(confirm.gameObject, "IconSprite", "icon_c_04");
-        confirm.ContentsLabel = Make.Label(confirm.gameObject, "ContentsLabel");
-        Make.Button(confirm.gameObject, "BtnBuy", "Buy", confirm, "OnClickBuy");
-        Make.Button(confirm.gameObject, "BtnPurchaseCancel", "Cancel", nav, "HideMenu");
-        ui.PurchaseConfirmMenu = confirm;
+        (ui.AgeConfirmMenu, ui.AgeConfirmAgainMenu, ui.PurchaseMenu, ui.PurchaseConfirmMenu) = Make.MedalShopMenus(menus, nav, ui);
 
         root.SetActive(true);
     }
