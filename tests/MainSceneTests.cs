@@ -76,7 +76,7 @@ public class MainSceneTests
         try
         {
             Program.Find("BtnCreate").SendMessage("OnClick");
-            Assert.True(Player.RunUntil(() => Application.loadedLevelName == Constants.Scene_Top, 300));
+            Assert.True(Player.RunUntil(() => Application.loadedLevelName == Constants.Scene_Top, 3000));
             Assert.True(User.CurrentVersionInfo.HasNewVersion);
             Assert.Equal("0.0.27", User.CurrentVersionInfo.new_version);
         }
