@@ -84,6 +84,7 @@ namespace GameServer
         public string Version = "0.0.26";
 
         private readonly List<User> users = new List<User>();
+        internal readonly HashSet<string> UsedReceipts = new HashSet<string>();
         private readonly Dictionary<string, User> sessions = new Dictionary<string, User>();
         private readonly Dictionary<string, User> migrationCodes = new Dictionary<string, User>();
         private static readonly JsonSerializerOptions FileJson = new JsonSerializerOptions { IncludeFields = true };

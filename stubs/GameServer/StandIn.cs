@@ -2,6 +2,7 @@
 // http://gameapi.example/<path> calls (sent through http_proxy) with the envelope NetApiManager
 // parses, and serves the banner images, the support page and the asset bundles.
 using System.IO.Compression;
+using System.Security.Cryptography;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -288,6 +289,13 @@ namespace GameServer
             int medals;
             string product = c.Str("product_id");
             if (product == null || !ServerState.StoreMedals.TryGetValue(product, out medals))
+            {
+                throw new ApiException(ServerState.ErrorParam);
+            }
+            // The receipt must be the one the store signed for this product, and is taken once.
+            string receipt = c.Str("origin_json");
+            if (receipt == null || c.Str("signature") != Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(receipt)))
+                || !receipt.Contains("\"productId\":\"" + product + "\"") || !State.UsedReceipts.Add(receipt))
             {
                 throw new ApiException(ServerState.ErrorParam);
             }
