@@ -27,18 +27,9 @@ public class IAPStore : SimpleSingleton<IAPStore>, IIAPStore
 
     public void GetProductData()
     {
-        List<BillingProduct> products = BillingService.GetProducts();
-        if (products == null)
-        {
-            if (OnReceivedProductListFail != null)
-            {
-                OnReceivedProductListFail();
-            }
-            return;
-        }
         if (OnReceivedProductListSuccess != null)
         {
-            OnReceivedProductListSuccess(products.ConvertAll(ToProductInfos));
+            OnReceivedProductListSuccess(BillingService.GetProducts().ConvertAll(ToProductInfos));
         }
     }
 

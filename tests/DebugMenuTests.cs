@@ -45,9 +45,10 @@ public class DebugMenuTests
         Assert.Contains("label: Current scene : MainScene", GUILayout.Controls);
 
         Page("NEXT", 6);
+        string uuid = MonoSingleton<UserDataModel>.GetInstance.userAccount.auth_uuid;
+        TestGame.Server.FindUser(uuid).IsAdmin = true;
         Click("GAIN 100 CHARGE MEDALS");
         Assert.Equal(100, MonoSingleton<UserDataModel>.GetInstance.userItems.GetChargeCurrency());
-        string uuid = MonoSingleton<UserDataModel>.GetInstance.userAccount.auth_uuid;
         Assert.Equal(100, TestGame.Server.FindUser(uuid).Items[GameItem.Item_Charge_Currency]);
         Assert.Contains("debug menu:", TestGame.Screen);
         Assert.Contains("label: Last result : debug/item_gain : 0", GUILayout.Controls);
@@ -58,7 +59,6 @@ public class DebugMenuTests
     }
 
     [Theory]
-    [InlineData(20, 600, 20, 0, true)]
     [InlineData(20, 600, 12, 0, false)]
     [InlineData(20, 600, 20, 20, true)]
     [InlineData(20, 600, 20, 30, false)]

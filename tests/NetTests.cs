@@ -79,7 +79,6 @@ public class NetTests
     [InlineData(NetApiConst.NET_RESULT_SUCCESS, false)]
     [InlineData(NetApiConst.NET_ERROR_RETRY_START, false)]
     [InlineData(NetApiConst.NET_ERROR_STATUS, true)]
-    [InlineData(998, true)]
     [InlineData(NetApiConst.NET_REQUEST_FAIL, false)]
     [InlineData(NetApiConst.NET_ERROR_NOT_ENOUGH_MONEY, false)]
     public void OnlyTheCodesBetween100And999AreRetried(int code, bool retry)

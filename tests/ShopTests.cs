@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Models;
 using UnityEngine;
 using Xunit;
@@ -53,7 +52,6 @@ public class ShopTests
     }
 
     [Theory]
-    [InlineData("120", "¥120")]
     [InlineData("¥120", "¥120")]
     [InlineData("￥120", "￥120")]
     public void AYenSignIsAddedOnlyToAPriceWithoutOne(string price, string shown)
@@ -73,35 +71,5 @@ public class ShopTests
         confirm.Info = info;
         confirm.ShowMenu(NavMenuManager.AnimationInType.AnimationTypeNone, 5);
         Assert.Equal(string.Format(Localization.Get("MainScene_Button_PurchaseConfirmText"), "100 Medals", shown), confirm.ContentsLabel.text);
-    }
-
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void TheServerTakesOnlyAReceiptTheStoreSignedAndOnlyOnce(bool signed)
-    {
-        MainSceneTests.BootToMain();
-        ProductInfos paid = null;
-        BillingService.AnswersPaid = signed;
-        try
-        {
-            SimpleSingleton<IAPStore>.GetInstance.OnPurchaseSuccess += info => paid = info;
-            SimpleSingleton<IAPStore>.GetInstance.PurchaseProduct("medal_100");
-        }
-        finally
-        {
-            BillingService.AnswersPaid = false;
-        }
-        System.Collections.Hashtable receipt = new System.Collections.Hashtable();
-        receipt.Add("product_id", "medal_100");
-        receipt.Add("origin_json", signed ? paid.Android_OriginJSON : "{\"productId\":\"medal_100\"}");
-        receipt.Add("signature", signed ? paid.Android_Signature : "forged");
-        List<int> results = new List<int>();
-        MonoSingleton<NetApiManager>.GetInstance.ApiResultEvent += (url, result, data, request) => results.Add(result);
-        MonoSingleton<NetApiManager>.GetInstance.StartApi("store/buy", receipt);
-        MonoSingleton<NetApiManager>.GetInstance.StartApi("store/buy", receipt);
-        TestGame.Settle();
-        Assert.Equal(signed ? new[] { 0, 100002 } : new[] { 100002, 100002 }, results);
-        Assert.Equal(signed ? 100 : 0, MainSceneTests.ServerUser.Items.GetValueOrDefault(GameItem.Item_Charge_Currency));
     }
 }

@@ -24,6 +24,10 @@ public static class TestGame
     {
         if (!registered)
         {
+            if (Environment.GetEnvironmentVariable("GAME_RESOURCES_PATH") == null)
+            {
+                Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", Path.Combine(SourceFolder(), "..", "Resources"));
+            }
             Environment.SetEnvironmentVariable("http_proxy", GameServer.StandIn.Start());
             Program.Register();
             registered = true;
@@ -44,6 +48,11 @@ public static class TestGame
         {
             throw new Exception("boot ended in " + Application.loadedLevelName + "\n" + Printer.Print());
         }
+    }
+
+    private static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string path = "")
+    {
+        return Path.GetDirectoryName(path);
     }
 
     public static void Settle()

@@ -197,6 +197,11 @@ namespace GameServer
                 {
                     try
                     {
+                        // The debug tools answer admin accounts only.
+                        if (path.StartsWith("debug/") && !call.IsAdmin)
+                        {
+                            throw new ApiException(ServerState.ErrorAuth);
+                        }
                         answer["data"] = api(call);
                     }
                     catch (ApiException e)
@@ -292,7 +297,7 @@ namespace GameServer
             {
                 throw new ApiException(ServerState.ErrorParam);
             }
-            // The receipt must be the one the store signed for this product, and is taken once.
+            // The receipt must match the store's hash of it for this product, and is taken once.
             string receipt = c.Str("origin_json");
             if (receipt == null || c.Str("signature") != Convert.ToBase64String(SHA256.HashData(Encoding.UTF8.GetBytes(receipt)))
                 || !receipt.Contains("\"productId\":\"" + product + "\"") || !State.UsedReceipts.Add(receipt))
