@@ -64,13 +64,7 @@ public static class CameraScene
         Make.Button(root, "BtnNextAnim", "Next pose", models, "OnClick_NextAnim");
         Make.Button(root, "BtnReset", "Clear", models, "OnClick_Reset");
         Make.Button(root, "BtnManual", "How to play", scene, "OnClick_Manual");
-        UISprite trash = Make.Sprite(root, "Trash", "icon_trash");
-        trash.transform.localPosition = new Vector3(565f, -285f, 0f);
-        trash.gameObject.AddComponent<BoxCollider>().size = new Vector3(150f, 150f, 1f);
-        HoverWiring hover = trash.gameObject.AddComponent<HoverWiring>();
-        hover.Target = models;
-        hover.Over = "OnHoverIn_Trash";
-        hover.Out = "OnHoverOut_Trash";
+        Make.Trash(root, "icon_trash", models, new Vector3(565f, -285f, 0f), 150f);
 
         GameObject gestures = Make.Child(controllers, "Gestures");
         foreach (GestureRecognizer recognizer in new GestureRecognizer[] { gestures.AddComponent<DragRecognizer>(), gestures.AddComponent<PinchRecognizer>(), gestures.AddComponent<TwistRecognizer>(), gestures.AddComponent<LongPressRecognizer>(), gestures.AddComponent<TapRecognizer>() })
@@ -125,7 +119,7 @@ public static class CameraScene
         nav.AnimDuration = 0.3f;
         Menus(Make.Child(root, "Menus"), ui, nav);
 
-        camera.UICamera = StudioScene.UISpace(root);
+        camera.UICamera = Make.UISpace(root);
         mainCamera.SetActive(true);
         spawnPoint.SetActive(true);
         root.SetActive(true);

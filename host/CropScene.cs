@@ -43,7 +43,7 @@ public static class CropScene
 
         Make.Button(root, "BtnBack", "Back", scene, "OnClick_Back");
         Make.Button(root, "BtnNext", "Next", scene, "OnClick_Next");
-        StudioScene.UISpace(root);
+        Make.UISpace(root);
         root.SetActive(true);
     }
 }

@@ -9,6 +9,8 @@ using UnityEngine;
 /// </summary>
 public static class Make
 {
+    private const float CameraDistance = 10000f;
+
     /// <summary>
     /// The roots the last scene builder made, for the screen printer and the tap lookup.
     /// </summary>
@@ -41,6 +43,24 @@ public static class Make
         return root;
     }
 
+    /// <summary>
+    /// NGUI's root scale (the screen is 2 units high; set once the scene is built) and its UI
+    /// camera, set far off with a narrow view so that, like NGUI's orthographic camera, it sees the
+    /// layered UI flat. Returns the camera.
+    /// </summary>
+    public static Camera UISpace(GameObject root)
+    {
+        root.transform.localScale = Vector3.one * (2f / Constants.TargetHeight);
+        foreach (Transform child in root.transform)
+        {
+            Camera cam = child.GetComponent<Camera>();
+            cam.transform.position = new Vector3(0f, 0f, -CameraDistance);
+            cam.fieldOfView = (float)(2.0 * System.Math.Atan(1.0 / CameraDistance) * 180.0 / System.Math.PI);
+            return cam;
+        }
+        return null;
+    }
+
     public static GameObject Child(GameObject parent, string name, bool active = true)
     {
         GameObject go = new GameObject(name);
@@ -66,6 +86,20 @@ public static class Make
         UISprite sprite = Add<UISprite>(parent, name);
         sprite.spriteName = spriteName;
         return sprite;
+    }
+
+    /// <summary>
+    /// The trash: a box of the given size that tells target when a held finger enters or leaves it.
+    /// </summary>
+    public static void Trash(GameObject parent, string spriteName, Component target, Vector3 position, float size)
+    {
+        UISprite trash = Sprite(parent, "Trash", spriteName);
+        trash.transform.localPosition = position;
+        trash.gameObject.AddComponent<BoxCollider>().size = new Vector3(size, size, 1f);
+        HoverWiring hover = trash.gameObject.AddComponent<HoverWiring>();
+        hover.Target = target;
+        hover.Over = "OnHoverIn_Trash";
+        hover.Out = "OnHoverOut_Trash";
     }
 
     /// <summary>

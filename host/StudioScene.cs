@@ -11,7 +11,6 @@ public static class StudioScene
     /// <summary>
     /// How far the UI camera stands from the UI, in world units (the screen is 2 units high).
     /// </summary>
-    private const float CameraDistance = 10000f;
 
     public static void Build()
     {
@@ -59,13 +58,7 @@ public static class StudioScene
         Make.Button(panel, "BtnMerge", "Merge", scene, "OnClick_MergeButton");
         Make.Button(panel, "BtnReset", "Reset", scene, "OnClick_Reset");
         Make.Button(panel, "BtnManual", "How to edit", scene, "OnClick_Manual");
-        UISprite trash = Make.Sprite(panel, "Trash", "trash");
-        trash.transform.localPosition = new Vector3(560f, -280f, 0f);
-        trash.gameObject.AddComponent<BoxCollider>().size = new Vector3(120f, 120f, 1f);
-        HoverWiring hover = trash.gameObject.AddComponent<HoverWiring>();
-        hover.Target = stamps;
-        hover.Over = "OnHoverIn_Trash";
-        hover.Out = "OnHoverOut_Trash";
+        Make.Trash(panel, "trash", stamps, new Vector3(560f, -280f, 0f), 120f);
 
         Make.Button(panel, "BtnFold", "Libraries", libs, "OnClick_FoldButton");
         GameObject bar = Make.Child(panel, "LibraryButtons");
@@ -164,26 +157,8 @@ public static class StudioScene
         Make.Button(manual, "BtnManualClose", "Close", scene, "OnClick_CloseManual");
 
         Menus(root, nav, ui);
-        scene.PicCamera = UISpace(root);
+        scene.PicCamera = Make.UISpace(root);
         root.SetActive(true);
-    }
-
-    /// <summary>
-    /// NGUI's root scale (the screen is 2 units high; set once the scene is built) and its UI
-    /// camera, set far off with a narrow view so that, like NGUI's orthographic camera, it sees the
-    /// layered UI flat. Returns the camera.
-    /// </summary>
-    public static Camera UISpace(GameObject root)
-    {
-        root.transform.localScale = Vector3.one * (2f / Constants.TargetHeight);
-        foreach (Transform child in root.transform)
-        {
-            Camera cam = child.GetComponent<Camera>();
-            cam.transform.position = new Vector3(0f, 0f, -CameraDistance);
-            cam.fieldOfView = (float)(2.0 * System.Math.Atan(1.0 / CameraDistance) * 180.0 / System.Math.PI);
-            return cam;
-        }
-        return null;
     }
 
     /// <summary>
