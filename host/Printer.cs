@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// Prints what the screen shows: the scene, then its active widgets (and the persistent dialog and
-/// transition UI), one a line, indented by depth; the debug menu's controls when it is open.
+/// transition UI), one a line, indented by depth; the placed models and stamps; the debug menu's
+/// controls when it is open.
 /// </summary>
 public static class Printer
 {
@@ -61,6 +62,7 @@ public static class Printer
             Print(root, 0, sb);
         }
         sb.Append(CameraScene.Models());
+        sb.Append(StudioScene.Stamps());
         DebugMenu menu = Object.FindObjectOfType<DebugMenu>();
         if (menu != null && menu.IsDisplayed)
         {

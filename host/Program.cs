@@ -12,7 +12,8 @@
 //   press x y [x2 y2]            one or two fingers go down there and are held
 //   move x y [x2 y2]             the held fingers move there
 //   release                      the fingers are lifted
-//   click <text>                 clicks the debug menu's control with that text
+//   click <text>[#n]             clicks the n-th (default first) control of the debug menu
+//                                with that text
 //   wait <seconds>               lets that much game time pass
 //   frames <n>                   runs exactly n frames (1/30 s each) and nothing more
 //   show                         prints the screen again
@@ -91,7 +92,9 @@ public static class Program
                     Settle(TouchFrames);
                     break;
                 case "click":
-                    GUILayout.Click(rest);
+                    int nth;
+                    string text = Nth(rest, out nth);
+                    GUILayout.Click(text, nth);
                     Settle(QuietFrames);
                     break;
                 case "wait":
@@ -131,8 +134,8 @@ public static class Program
 
     /// <summary>
     /// Runs frames until nothing has been pending for the given number of frames in a row: no API
-    /// call queued or running, no scene load, fade or menu animation under way, no bundle download,
-    /// no web page loading. At most MaxFrames.
+    /// call queued or running, no download, no scene load, fade or menu animation under way, no
+    /// bundle download, no web page loading. At most MaxFrames.
     /// </summary>
     public static void Settle(int quietFrames)
     {
@@ -141,9 +144,10 @@ public static class Program
         for (int i = 0; i < MaxFrames && quiet < quietFrames && clock.ElapsedMilliseconds < MaxWaitMilliseconds; i++)
         {
             Frames(1);
-            if (HTTP.Request.Pending > 0)
+            if (HTTP.Request.Pending > 0 || WWW.Pending > 0)
             {
-                // A frame spent waiting for the server's answer does not count (a slow machine).
+                // A frame spent waiting for the server's answer or a download does not count (a
+                // slow machine).
                 i--;
                 System.Threading.Thread.Sleep(2);
             }
@@ -171,7 +175,7 @@ public static class Program
 
     private static bool Busy()
     {
-        if (NetApiManager.HasInstance() && (NetApiManager.GetInstance.IsRuning || NetApiManager.GetInstance.GetRemainTaskCount() > 0))
+        if (WWW.Pending > 0 || (NetApiManager.HasInstance() && (NetApiManager.GetInstance.IsRuning || NetApiManager.GetInstance.GetRemainTaskCount() > 0)))
         {
             return true;
         }
@@ -193,18 +197,28 @@ public static class Program
     /// </summary>
     public static GameObject Find(string target)
     {
-        int hash = target.LastIndexOf('#');
-        int n = 1;
-        if (hash > 0 && int.TryParse(target.Substring(hash + 1), out n))
-        {
-            target = target.Substring(0, hash);
-        }
+        int n;
+        target = Nth(target, out n);
         List<GameObject> found = new List<GameObject>();
         foreach (GameObject root in Printer.Roots())
         {
             Collect(root, target, found);
         }
         return n >= 1 && n <= found.Count ? found[n - 1] : (n == 1 ? GameObject.Find(target) : null);
+    }
+
+    /// <summary>
+    /// Splits name#n into name and n (1 when no number follows).
+    /// </summary>
+    private static string Nth(string target, out int n)
+    {
+        int hash = target.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(target.Substring(hash + 1), out n))
+        {
+            return target.Substring(0, hash);
+        }
+        n = 1;
+        return target;
     }
 
     private static void Collect(GameObject go, string name, List<GameObject> found)

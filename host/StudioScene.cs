@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+using System.Text;
 using FastGesture;
 using UnityEngine;
 
@@ -8,10 +11,6 @@ using UnityEngine;
 /// </summary>
 public static class StudioScene
 {
-    /// <summary>
-    /// How far the UI camera stands from the UI, in world units (the screen is 2 units high).
-    /// </summary>
-
     public static void Build()
     {
         GameObject root = Make.UIRoot();
@@ -364,5 +363,43 @@ public static class StudioScene
         package.ProductID = name;
         Player.RegisterPrefab("Packages/" + kind + "/" + name + "/" + Constants.PackageObjName, go);
         return package;
+    }
+
+    /// <summary>
+    /// The placed stamps as the screen shows them: each active stamp's screen position, width,
+    /// scale and angle, a text stamp's font and colour too; then the pen's stroke count.
+    /// </summary>
+    public static string Stamps()
+    {
+        StudioSceneController scene = UnityEngine.Object.FindObjectOfType<StudioSceneController>();
+        if (scene == null || !StudioStampManager.HasInstance())
+        {
+            return "";
+        }
+        StringBuilder sb = new StringBuilder("stamps:\n");
+        foreach (Stamp stamp in StudioStampManager.GetInstance.Stamps)
+        {
+            if (stamp == null || !stamp.gameObject.activeSelf)
+            {
+                continue;
+            }
+            Transform shown = stamp.StampTransform;
+            Vector3 v = scene.PicCamera.WorldToViewportPoint(shown.position);
+            double angle = 2.0 * Math.Atan2(shown.localRotation.z, shown.localRotation.w) * 180.0 / Math.PI;
+            angle = Math.Round(angle > 180.0 ? angle - 360.0 : angle <= -180.0 ? angle + 360.0 : angle) + 0.0;
+            TextStamp text = stamp as TextStamp;
+            UIWidget face = text != null ? text.Label : stamp is SpriteStamp ? ((SpriteStamp)stamp).StampTexture : (UIWidget)((TextureStamp)stamp).Texture;
+            sb.AppendFormat(CultureInfo.InvariantCulture, "  {0} at ({1:0}, {2:0}) width {3} scale {4:0.00} angle {5:0}",
+                stamp.name, v.x * Screen.width, v.y * Screen.height, face.width, shown.localScale.x, angle);
+            if (text != null)
+            {
+                Color c = text.Label.color;
+                sb.AppendFormat(CultureInfo.InvariantCulture, " font {0} colour ({1:0.00}, {2:0.00}, {3:0.00})",
+                    text.Label.trueTypeFont != null ? text.Label.trueTypeFont.name : "none", c.r, c.g, c.b);
+            }
+            sb.Append('\n');
+        }
+        sb.AppendLine("pen strokes: " + (PenController.HasInstance() ? PenController.GetInstance.PenTextures.Count : 0));
+        return sb.ToString();
     }
 }

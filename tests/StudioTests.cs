@@ -24,7 +24,7 @@ public class StudioTests
         Directory.CreateDirectory(blocker);
         Pick(Photo(64, 48));
         Assert.Equal(Constants.Scene_Main, Application.loadedLevelName);
-        Assert.Contains("No picture was selected.", TestGame.Screen);
+        Assert.Contains("The picked picture could not be taken.", TestGame.Screen);
         TestGame.Tap("BtnOK");
         Directory.Delete(blocker);
 

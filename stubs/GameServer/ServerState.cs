@@ -64,6 +64,7 @@ namespace GameServer
         internal const int ErrorParam = 100002;
         internal const int ErrorNotEnoughMoney = 104001;
         internal const string ChargeMedal = "I9000001";
+        internal const string FreeMedal = "I9000002";
         internal const int KindCharacter = 3;
         internal const int KindPackage = 4;
 
@@ -276,22 +277,24 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Buys a shop item with the charge medals; fails when the user has too few.
+        /// Buys a shop item with the free medals when they cover the price, else with the charge
+        /// medals; fails when neither does. medal is the item that paid.
         /// </summary>
-        internal ShopItem Buy(User user, int shopId)
+        internal ShopItem Buy(User user, int shopId, out string medal)
         {
             ShopItem item = Shop.Find(s => s.ShopId == shopId);
             if (item == null)
             {
                 throw new ApiException(ErrorParam);
             }
-            if (ItemCount(user, ChargeMedal) < item.Price)
+            medal = ItemCount(user, FreeMedal) >= item.Price ? FreeMedal : ChargeMedal;
+            if (ItemCount(user, medal) < item.Price)
             {
                 throw new ApiException(ErrorNotEnoughMoney);
             }
             if (item.Price > 0)
             {
-                user.Items[ChargeMedal] = ItemCount(user, ChargeMedal) - item.Price;
+                user.Items[medal] = ItemCount(user, medal) - item.Price;
             }
             int count;
             user.Purchases.TryGetValue(shopId, out count);

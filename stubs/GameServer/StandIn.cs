@@ -281,10 +281,11 @@ namespace GameServer
 
         private static object ShopBuy(Call c)
         {
-            ShopItem item = State.Buy(c.NeedUser(), c.Int("shop_id"));
+            string medal;
+            ShopItem item = State.Buy(c.NeedUser(), c.Int("shop_id"), out medal);
             return new
             {
-                consume_item = new { item_id = ServerState.ChargeMedal, name = ServerState.ItemNames[ServerState.ChargeMedal], num = item.Price },
+                consume_item = new { item_id = medal, name = ServerState.ItemNames[medal], num = item.Price },
             };
         }
 

@@ -41,7 +41,10 @@ namespace UnityEngine
     public class GUILayout
     {
         private static string pendingClick;
+        private static int pendingIndex;
         private static string click;
+        private static int clickIndex;
+        private static int seen;
 
         /// <summary>
         /// What the last OnGUI pass drew, in order ("label: text", "button: text", ...).
@@ -49,18 +52,27 @@ namespace UnityEngine
         public static List<string> Controls { get; } = new List<string>();
 
         /// <summary>
-        /// Makes the Button or Toggle with this text return true in the next frame.
+        /// Makes the n-th Button or Toggle with this text (each of them when n is 0, the default)
+        /// return true in the next frame.
         /// </summary>
-        public static void Click(string text)
+        public static void Click(string text, int n = 0)
         {
             pendingClick = text;
+            pendingIndex = n;
         }
 
         internal static void BeginPass()
         {
             Controls.Clear();
             click = pendingClick;
+            clickIndex = pendingIndex;
+            seen = 0;
             pendingClick = null;
+        }
+
+        private static bool Clicked(string text)
+        {
+            return click != null && click == text && (clickIndex == 0 || ++seen == clickIndex);
         }
 
         internal static void EndPass()
@@ -81,12 +93,12 @@ namespace UnityEngine
         public static bool Button(string text, params GUILayoutOption[] options)
         {
             Controls.Add("button: " + text);
-            return click != null && click == text;
+            return Clicked(text);
         }
 
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
         {
-            bool result = click != null && click == text ? !value : value;
+            bool result = Clicked(text) ? !value : value;
             Controls.Add("toggle: " + text + (result ? " [x]" : " [ ]"));
             return result;
         }

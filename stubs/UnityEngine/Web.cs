@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -17,6 +18,11 @@ namespace UnityEngine
         private readonly Task<byte[]> task;
         private byte[] data;
         private string failure;
+
+        /// <summary>
+        /// Downloads started and not finished yet (the host waits for them).
+        /// </summary>
+        public static int Pending;
 
         public WWW(string url)
         {
@@ -37,6 +43,7 @@ namespace UnityEngine
 
         private async Task<byte[]> Fetch(string url)
         {
+            Interlocked.Increment(ref Pending);
             try
             {
                 HttpResponseMessage response = await client.GetAsync(url).ConfigureAwait(false);
@@ -51,6 +58,10 @@ namespace UnityEngine
             {
                 failure = e.Message;
                 return null;
+            }
+            finally
+            {
+                Interlocked.Decrement(ref Pending);
             }
         }
 
