@@ -20,7 +20,8 @@ namespace UnityEngine
         private string failure;
 
         /// <summary>
-        /// Downloads started and not finished yet (the host waits for them).
+        /// Downloads started and not done yet (the host waits for them); one leaves the count only
+        /// once isDone is true.
         /// </summary>
         public static int Pending;
 
@@ -38,12 +39,13 @@ namespace UnityEngine
             {
                 client = new HttpClient();
             }
+            Interlocked.Increment(ref Pending);
             task = Fetch(url);
+            task.ContinueWith(done => Interlocked.Decrement(ref Pending));
         }
 
         private async Task<byte[]> Fetch(string url)
         {
-            Interlocked.Increment(ref Pending);
             try
             {
                 HttpResponseMessage response = await client.GetAsync(url).ConfigureAwait(false);
@@ -58,10 +60,6 @@ namespace UnityEngine
             {
                 failure = e.Message;
                 return null;
-            }
-            finally
-            {
-                Interlocked.Decrement(ref Pending);
             }
         }
 
