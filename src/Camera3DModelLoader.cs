@@ -105,13 +105,16 @@ public class Camera3DModelLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// Swapping by prefab does not check IsSwitchingModel. The empty name sends LoadModel down the
-    /// prefab branch.
+    /// Swapping by prefab is ignored too while a swap is running. The empty name sends LoadModel
+    /// down the prefab branch.
     /// </summary>
     public void SwapModel(GameObject modelPrefab)
     {
-        ModelPrefab = modelPrefab;
-        StartCoroutine(SwapModel_IE(string.Empty));
+        if (!IsSwitchingModel)
+        {
+            ModelPrefab = modelPrefab;
+            StartCoroutine(SwapModel_IE(string.Empty));
+        }
     }
 
     #endregion Swap Model

@@ -174,6 +174,9 @@ public class CameraController : MonoBehaviour {
 			{
 				DialogManager.OpenOKDialogWindow(Localization.Get("CameraError_NoCamera"),errorWindow_OnPressOK,
 				                                 Localization.Get("DialogWindow_Title_GenericError"));
+				// Keeps the facing and feed it had, so Update re-enables the buttons.
+				useFrontCam = !useFrontCam;
+				camTexture.Play();
 				return;
 			}
 			// The same texture is reused by renaming its device; it was stopped above and is

@@ -53,7 +53,7 @@ public class DebugMenu : MonoBehaviour
         }
 
         // The first instance persists across scene loads; later duplicates are destroyed.
-        if (_instance == null) {
+        if (_instance == null || _instance == this) {
             _instance = this;
             DontDestroyOnLoad(gameObject);
         } else {

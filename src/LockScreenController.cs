@@ -234,7 +234,9 @@ public class ModelLibrary : ALibrary {
   }
 
   public override void RefreshCategory () {
-    displayCategory(CurrentCategoryIndex);
+    if (CurrentCategoryIndex >= 0) {
+      displayCategory(CurrentCategoryIndex);
+    }
   }
 
   void DestroyAllModelTemplates() {

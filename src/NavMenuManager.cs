@@ -412,7 +412,7 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
 
         MenuInfo mi = new MenuInfo();
         mi.menu = menu;
-        mi.IsModal = false;
+        mi.IsModal = isModel;
         this.MenuStack.Push(mi);
         int depth = this.BaseDepth;
         if(CurrentMenu != null)

@@ -102,7 +102,7 @@ public static class NetApiConst {
     public const int NET_ERROR_STATUS = 101;
     public const int NET_ERROR_NO_JSON_DATA = 102;
     public const int NET_ERROR_NO_TIME_DATA = 103;
-    public const int NET_ERROR_NO_VERSION_DATA = 103;
+    public const int NET_ERROR_NO_VERSION_DATA = 104;
     public const int NET_REQUEST_FAIL = 999;
     public const int NET_ERROR_API_CHECK_START = 999;
     public const int NET_ERROR_SERVER_UNKNOWN_ERROR = 9999;

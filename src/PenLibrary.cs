@@ -135,7 +135,10 @@ public class PenLibrary : ALibrary
 	/// </summary>
 	public override void RefreshCategory()
 	{
-		displayCategory(CurrentCategoryIndex);
+		if (CurrentCategoryIndex >= 0)
+		{
+			displayCategory(CurrentCategoryIndex);
+		}
 	}
 	#endregion
 	

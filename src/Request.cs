@@ -108,7 +108,7 @@ public class Request
         {
             if ( finishedRequest.exception == null )
             {
-                finishedRequest.exception = new System.Exception("Response Error:" + finishedRequest.response.status);
+                finishedRequest.exception = new System.Exception("Response Error:" + (finishedRequest.response != null ? finishedRequest.response.status.ToString() : "none"));
             }
         }
 

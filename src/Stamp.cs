@@ -24,6 +24,10 @@ public abstract class Stamp : MonoBehaviour
 	public float MaxScale = 2f;
 	
 	Vector3 posDiff = Vector3.zero;
+	// The gesture's own scale and rotation, kept apart from the snapped target so that small
+	// steps add up and can leave a snap.
+	Vector3 pinchScale;
+	Quaternion twistRotation;
 
 	float translationLerpSpeed = 0;
 	public Transform StampTransform;
@@ -45,6 +49,7 @@ public abstract class Stamp : MonoBehaviour
 		StampTransform.localScale = TargetTransform.localScale;
 		StampTransform.localRotation = TargetTransform.localRotation;
 		localTransform = transform;
+		translationLerpSpeed = DragLerpSpeed;
 	}
 	
 	public void SetDepth(int depth)
@@ -197,6 +202,7 @@ public abstract class Stamp : MonoBehaviour
 		{
 			// Since CummulatedDeltaForScale is 0, any nonzero pinch delta turns scaling on.
 			cummulatedDeltaPos = 0;
+			pinchScale = TargetTransform.localScale;
 		}
 		
 		cummulatedDeltaPos += Mathf.Abs(gesture.Delta);
@@ -205,12 +211,13 @@ public abstract class Stamp : MonoBehaviour
 		if (gesture.Phase == ContinuousGesturePhase.Updated && cummulatedDeltaPos > CummulatedDeltaForScale)
 		{	
 			// Scale the sticker relative to its local space axes, not world space axes.
-			Vector3 trgScale = TargetTransform.localScale + (Vector3.one * ScaleSpeed * gesture.Delta);
+			Vector3 trgScale = pinchScale + (Vector3.one * ScaleSpeed * gesture.Delta);
 			// Each axis is clamped on its own to the range MinScale to MaxScale.
 			trgScale.x = Mathf.Clamp(trgScale.x, MinScale, MaxScale);
 			trgScale.y = Mathf.Clamp(trgScale.y, MinScale, MaxScale);
 			trgScale.z = Mathf.Clamp(trgScale.z, MinScale, MaxScale);
 			
+			pinchScale = trgScale;
 			TargetTransform.localScale = trgScale;
 		}
 		
@@ -223,9 +230,15 @@ public abstract class Stamp : MonoBehaviour
 	public void OnTwist(TwistGesture gesture)
 	{
 		cummulatedDeltaPos = 0;
+		if (gesture.Phase == ContinuousGesturePhase.Started)
+		{
+			twistRotation = TargetTransform.rotation;
+		}
 
 		// Rotate the transform around its local z axis.
+		TargetTransform.rotation = twistRotation;
 		TargetTransform.Rotate(StampTransform.forward, gesture.DeltaRotation * RotationSpeed);
+		twistRotation = TargetTransform.rotation;
 		
 		if( Snap )
 		{

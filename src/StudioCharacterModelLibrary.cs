@@ -147,11 +147,12 @@ public class StudioCharacterModelLibrary : ALibrary {
   }
 
   /// <summary>
-  /// Rebuilds the current category, for example after an unlock. If no category has been selected
-  /// (index -1), StampCategories[-1] throws.
+  /// Rebuilds the current category, for example after an unlock, when one has been selected.
   /// </summary>
   public override void RefreshCategory () {
-    displayCategory(CurrentCategoryIndex);
+    if (CurrentCategoryIndex >= 0) {
+      displayCategory(CurrentCategoryIndex);
+    }
   }
 
   /// <summary>
@@ -371,7 +372,9 @@ public class StudioFrameLibrary : ALibrary {
   }
 
   public override void RefreshCategory () {
-    displayCategory(CurrentCategoryIndex);
+    if (CurrentCategoryIndex >= 0) {
+      displayCategory(CurrentCategoryIndex);
+    }
   }
 
   void DestroyAllFrameTemplates() {

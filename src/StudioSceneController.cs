@@ -185,6 +185,8 @@ public class StudioSceneController : ASceneController
 
     private IEnumerator Merge_IE()
     {
+        // The selection is cleared first so its handles are not merged into the picture.
+        SimpleSingleton<StudioStampManager>.GetInstance.CancelSelect();
         // Waits for the end of frame so the frame is fully rendered before it is captured.
         yield return new WaitForEndOfFrame();
         var tex = ReadPixelToTexture();

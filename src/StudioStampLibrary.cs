@@ -186,7 +186,10 @@ public class StudioStampLibrary : ALibrary
 
 	public override void RefreshCategory()
 	{
-		displayCategory(CurrentCategoryIndex);
+		if (CurrentCategoryIndex >= 0)
+		{
+			displayCategory(CurrentCategoryIndex);
+		}
 	}
 
 	/// <summary>

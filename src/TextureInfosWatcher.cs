@@ -61,8 +61,7 @@ public class TextureInfosWatcher : ADebugWatcher
             textureInfoList.Add(textureInfo);
         }
 
-        // Sorts by size, descending. The comparer never returns 0, so textures of equal size come
-        // out in no fixed order.
-        textureInfoList.Sort(delegate(TextureInfo x, TextureInfo y) { return (x.size > y.size) ? -1 : 1; });
+        // Sorts by size, descending; textures of equal size come out in no fixed order.
+        textureInfoList.Sort(delegate(TextureInfo x, TextureInfo y) { return y.size.CompareTo(x.size); });
     }
 }

@@ -106,6 +106,7 @@ public class WorldLoader : MonoSingleton<WorldLoader> {
 
 		// Loads queue behind any held loading locks before the fade-out begins.
 		while( LoadingLockCount > 0 ) {
+			LockOwners.RemoveAll( ( x )=>x == null );
 			yield return 0;
 		}
 

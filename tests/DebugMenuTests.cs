@@ -72,6 +72,31 @@ public class DebugMenuTests
     }
 
     [Fact]
+    public void AMenuReadThroughInstanceBeforeItsAwakeIsKept()
+    {
+        Player.Reset();
+        GameObject holder = new GameObject("DebugMenu");
+        holder.SetActive(false);
+        holder.AddComponent<InstanceReader>();
+        DebugMenu menu = holder.AddComponent<DebugMenu>();
+        holder.SetActive(true);
+        Player.Frames(2);
+        Assert.True(menu != null);
+        Assert.Same(menu, DebugMenu.Instance);
+    }
+
+    /// <summary>
+    /// A script whose Awake reads DebugMenu.Instance before the menu's own Awake has run.
+    /// </summary>
+    private class InstanceReader : MonoBehaviour
+    {
+        private void Awake()
+        {
+            Assert.NotNull(DebugMenu.Instance);
+        }
+    }
+
+    [Fact]
     public void PagingWrapsAtBothEnds()
     {
         TestGame.Boot();

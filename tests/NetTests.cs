@@ -111,6 +111,10 @@ public class NetTests
         user.LoadData(JsonSerializer.Decode<Hashtable>("{\"level\":7,\"last_recover_date\":5000000000}"));
         Assert.Equal(7, user.level);
         Assert.Equal(5000000000L, user.last_recover_date);
+
+        StageListModel stage = new StageListModel();
+        stage.LoadData(JsonSerializer.Decode<Hashtable>("{\"user_average_time\":2.5}"));
+        Assert.Equal(2.5f, stage.user_average_time);
     }
 
     [Theory]

@@ -228,6 +228,30 @@ public class StudioTests
     }
 
     [Fact]
+    public void SmallTwistAndPinchStepsAddUpAndLeaveTheSnappedAngleAndScale()
+    {
+        TestGame.Load(Constants.Scene_Studio);
+        TestGame.Tap("BtnText");
+        TestGame.Tap("BtnAddText");
+        Stamp stamp = StudioStampManager.GetInstance.Stamps.Last();
+        Touch(new Vector2(640, 360), new Vector2(740, 360));
+        foreach (double degrees in new[] { 6.0, 2.0, 4.0 })
+        {
+            double turn = degrees * Math.PI / 180.0;
+            Touch(new Vector2(640, 360), new Vector2(640 + (float)(100 * Math.Cos(turn)), 360 + (float)(100 * Math.Sin(turn))));
+        }
+        Touch();
+        Assert.Equal(4f, Vector3.Angle(stamp.TargetTransform.up, Vector3.up), 1);
+
+        Touch(new Vector2(590, 360), new Vector2(690, 360));
+        Touch(new Vector2(590, 360), new Vector2(696, 360));
+        Touch(new Vector2(590, 360), new Vector2(692, 360));
+        Touch(new Vector2(590, 360), new Vector2(694, 360));
+        Touch();
+        Assert.Equal(1.04f, stamp.TargetTransform.localScale.x, 3);
+    }
+
+    [Fact]
     public void ThePictureMergesResetsSavesGoesBackAndHidesItsUI()
     {
         string gallery = Directory.CreateTempSubdirectory("gallery").FullName;
@@ -309,6 +333,36 @@ public class StudioTests
         Assert.Equal(LockScreenController.LockMode.Open, lockScreen.CurrentLockMode);
         Assert.False(lockScreen.gameObject.activeSelf);
         Assert.Equal(350, TestGame.Server.FindUser(PlayerPrefs.GetString("uuid", "")).Items["I9000001"]);
+    }
+
+    [Fact]
+    public void ARefreshOfALibraryWithNoPackagesLeavesItEmpty()
+    {
+        System.Collections.Generic.List<string>[] lists = { UserData.CharacterModelPackages, UserData.FramePackages, UserData.SpriteStampPackages, UserData.PenPackages, UserData.ModelPackages };
+        string[][] kept = lists.Select(l => l.ToArray()).ToArray();
+        Array.ForEach(lists, l => l.Clear());
+        try
+        {
+            TestGame.Load(Constants.Scene_Studio);
+            foreach (string library in new[] { "BtnChara", "BtnFrame", "BtnStamp", "BtnPen" })
+            {
+                TestGame.Tap(library);
+                LibraryController.GetInstance.DoRefresh();
+            }
+            Assert.Equal(0, Active("CharaTemplate") + Active("FrameTemplate") + Active("StampTemplate"));
+
+            TestGame.Load(Constants.Scene_Camera);
+            TestGame.Tap("BtnModelLibrary");
+            UnityEngine.Object.FindObjectOfType<ModelLibrary>().RefreshCategory();
+            Assert.Null(Program.Find("BtnChoose"));
+        }
+        finally
+        {
+            for (int i = 0; i < lists.Length; i++)
+            {
+                lists[i].AddRange(kept[i]);
+            }
+        }
     }
 
     [Theory]

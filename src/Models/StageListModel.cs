@@ -109,10 +109,6 @@ namespace Models
             get;
             set;
         }
-        /// <summary>
-        /// LoadData converts only long and uint values. Any other value is assigned as it arrives,
-        /// so it must already be a float here or SetValue throws.
-        /// </summary>
         public float user_average_time
         {
             get;

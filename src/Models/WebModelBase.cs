@@ -98,6 +98,11 @@ namespace Models
                         {
                             Property.SetValue(this, System.Convert.ToInt32(entry.Value), null);
                         }
+                        else if (entry.Value is double)
+                        {
+                            // Fractions are converted to the property's type, such as float.
+                            Property.SetValue(this, System.Convert.ChangeType(entry.Value, Property.PropertyType), null);
+                        }
                         else
                         {
                             // Other values, such as strings and bools, are assigned unchanged, so
