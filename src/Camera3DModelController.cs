@@ -55,7 +55,7 @@ public class Camera3DModelController : MonoBehaviour
         // This gives the visible frame height at the world z = 0 plane, which is 2 * distance *
         // tan(fov / 2). The camera is assumed to sit at negative z. For example, z = -10 and fov =
         // 60 give about 11.55.
-        float PlaneHeight = 2.0f * ((Component)UnityEngine.Camera.main).transform.position.z * -1f * Mathf.Tan(UnityEngine.Camera.main.fieldOfView * 0.5f * 0.017453292f);
+        float PlaneHeight = 2.0f * UnityEngine.Camera.main.transform.position.z * -1f * Mathf.Tan(UnityEngine.Camera.main.fieldOfView * 0.5f * 0.017453292f);
 
         // The half-width is the half-height times the aspect ratio. For example, 11.55 / 2 * 1.78
         // is about 10.3.
@@ -80,7 +80,7 @@ public class Camera3DModelController : MonoBehaviour
         Vector3 curTargetPosOri = TargetTransform.position;
 
         //clamp and limit the position
-        float ColliderHalf = modelLoader.LoadedModelInfos.BoxCollider.size.y * 0.9f * ((Component)ModelHolder).transform.lossyScale.y;
+        float ColliderHalf = modelLoader.LoadedModelInfos.BoxCollider.size.y * 0.9f * ModelHolder.transform.lossyScale.y;
         curTargetPosOri.x = Mathf.Clamp(curTargetPosOri.x, MinPos.x, MaxPos.x);
         curTargetPosOri.y = Mathf.Clamp(curTargetPosOri.y, MinPos.y - ColliderHalf, MaxPos.y);
         // The model always stays on the z = 0 plane, where the limits were computed.
@@ -263,12 +263,12 @@ public class Camera3DModelController : MonoBehaviour
         {
             // The offset between the finger and the model is kept so the model does not jump to
             // the touch point.
-            posDiff = ModelHolder.position - Util.ScreenToWorldSpace(gesture.Position, -1.0f * ((Component)UnityEngine.Camera.main).transform.position.z);
+            posDiff = ModelHolder.position - Util.ScreenToWorldSpace(gesture.Position, -1.0f * UnityEngine.Camera.main.transform.position.z);
         }
 
         if (gesture.Phase == ContinuousGesturePhase.Updated)
         {
-            TargetTransform.position = Util.ScreenToWorldSpace(gesture.Position, -1.0f * ((Component)UnityEngine.Camera.main).transform.position.z) + posDiff;
+            TargetTransform.position = Util.ScreenToWorldSpace(gesture.Position, -1.0f * UnityEngine.Camera.main.transform.position.z) + posDiff;
         }
     }
 
@@ -276,7 +276,7 @@ public class Camera3DModelController : MonoBehaviour
     {
         // A slower lerp makes the model glide to the tapped point.
         translationLerpSpeed = DoubleTapLerpSpeed;
-        TargetTransform.position = Util.MouseToWorldSpace(-1.0f * ((Component)UnityEngine.Camera.main).transform.position.z);
+        TargetTransform.position = Util.MouseToWorldSpace(-1.0f * UnityEngine.Camera.main.transform.position.z);
     }
 
     private float translationLerpSpeed = 1.0f;
