@@ -70,7 +70,7 @@ public class NavMenuMigrationUse : ANavMenu
 
         DialogManager.CloseLoadingWindow();
 
-        if (result != 0)
+        if (result != NetApiConst.NET_RESULT_SUCCESS)
         {
             DialogManager.OpenOKDialogWindow(
                 Localization.Get("MainScene_Message_MigrationError"),
