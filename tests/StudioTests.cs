@@ -8,7 +8,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs J19 to J24: picking a photo, cropping it, and the studio (libraries, stamps, the picture,
+/// Picking a photo, cropping it, and the studio (libraries, stamps, the picture,
 /// the content lock), through the host's crop and studio scenes.
 /// </summary>
 public class StudioTests
