@@ -169,7 +169,6 @@ public class AssetBundleSceneController : ASceneController
             float curpos = bundleDownloader.TotalProgress * (1.0f - ApiPercentage) + ApiPercentage;
             gaugeSprite.fillAmount = curpos;
             detailLabel.text = "" + (int)(curpos * 100) + "%";
-            int paddingZeroes = bundleDownloader.TotalBundle.ToString().Length;
             yield return 0;
         }
 

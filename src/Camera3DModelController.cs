@@ -55,7 +55,7 @@ public class Camera3DModelController : MonoBehaviour
         // This gives the visible frame height at the world z = 0 plane, which is 2 * distance *
         // tan(fov / 2). The camera is assumed to sit at negative z. For example, z = -10 and fov =
         // 60 give about 11.55.
-        float PlaneHeight = 2.0f * UnityEngine.Camera.main.transform.position.z * -1f * Mathf.Tan(UnityEngine.Camera.main.fieldOfView * 0.5f * 0.017453292f);
+        float PlaneHeight = 2.0f * UnityEngine.Camera.main.transform.position.z * -1f * Mathf.Tan(UnityEngine.Camera.main.fieldOfView * 0.5f * Mathf.Deg2Rad);
 
         // The half-width is the half-height times the aspect ratio. For example, 11.55 / 2 * 1.78
         // is about 10.3.

@@ -293,6 +293,8 @@ namespace UnityEngine
 
     public struct Mathf
     {
+        public const float Deg2Rad = (float)(Math.PI / 180.0);
+
         public static float Abs(float f)
         {
             return Math.Abs(f);
