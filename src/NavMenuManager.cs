@@ -194,7 +194,7 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
         return true;
     }
 
-    private System.Collections.IEnumerator PushMenu_IE(ANavMenu menu, AnimationInType type, bool isModel = false)
+    private System.Collections.IEnumerator PushMenu_IE(ANavMenu menu, AnimationInType type, bool isModal = false)
     {
         // The flag is set before the first yield so that other calls are refused during the frames
         // spent waiting.
@@ -208,7 +208,7 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
                 yield return 0;
             }   
         }
-        if(!isModel)
+        if(!isModal)
         {
             if(this.CurrentMenu != null)
             {
@@ -227,7 +227,7 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
         menu.gameObject.SetActive(true);
         MenuInfo mi = new MenuInfo();
         mi.menu = menu;
-        mi.IsModal = isModel;
+        mi.IsModal = isModal;
         mi.InAnim = type;
         this.MenuStack.Push(mi);
         // The depth is read from CurrentMenu before it is replaced. For example, pushes give
@@ -255,7 +255,7 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
     /// Works like a push, except that the current menu is removed from the stack and cannot come
     /// back on pop.
     /// </summary>
-    private System.Collections.IEnumerator ReplaceMenu_IE(ANavMenu menu, AnimationInType type, bool isModel = false)
+    private System.Collections.IEnumerator ReplaceMenu_IE(ANavMenu menu, AnimationInType type, bool isModal = false)
     {
         this.IsPlayingAnim = true;
         if(this.CurrentMenu != null)
@@ -265,7 +265,7 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
                 yield return 0;
             }   
         }
-        if(!isModel)
+        if(!isModal)
         {
             if(this.CurrentMenu != null)
             {
@@ -285,7 +285,7 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
         menu.gameObject.SetActive(true);
         MenuInfo mi = new MenuInfo();
         mi.menu = menu;
-        mi.IsModal = isModel;
+        mi.IsModal = isModal;
         mi.InAnim = type;
         this.MenuStack.Push(mi);
         int depth = this.BaseDepth;
@@ -402,17 +402,17 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
     /// InAnim is left at its default, AnimationTypeNone. For a modal push the current menu stays
     /// shown.
     /// </summary>
-    void PushMenuImmediately(ANavMenu menu, bool isModel = false)
+    void PushMenuImmediately(ANavMenu menu, bool isModal = false)
     {
         this.StopAllCoroutines();
-        if(!isModel && this.CurrentMenu != null)
+        if(!isModal && this.CurrentMenu != null)
         {
             this.CurrentMenu.menu.HideMenu(NavMenuManager.AnimationOutType.AnimationTypeNone);
         }
 
         MenuInfo mi = new MenuInfo();
         mi.menu = menu;
-        mi.IsModal = isModel;
+        mi.IsModal = isModal;
         this.MenuStack.Push(mi);
         int depth = this.BaseDepth;
         if(CurrentMenu != null)
@@ -425,10 +425,10 @@ public class NavMenuManager : SimpleSingleton<NavMenuManager>
         this.IsPlayingAnim = false;
     }
 
-    void ReplaceMenuImmediately(ANavMenu menu, bool isModel = false)
+    void ReplaceMenuImmediately(ANavMenu menu, bool isModal = false)
     {
         this.StopAllCoroutines();
-        if(!isModel && this.CurrentMenu != null)
+        if(!isModal && this.CurrentMenu != null)
         {
             this.CurrentMenu.menu.HideMenu(NavMenuManager.AnimationOutType.AnimationTypeNone);
             // This pop happens before the depth is computed, but CurrentMenu still holds the
