@@ -16,11 +16,6 @@ public class NavMenuModelBuyTop : ANavMenu
     public UIButton BuyButton;
     public UITexture PreviewModel;
 
-    /// <summary>
-    /// This field is never read or written in this class.
-    /// </summary>
-    private static Dictionary<string, int> fz;
-
     public ShopItemModel ShopInfo
     {
         get;
