@@ -24,26 +24,26 @@ public class NewsUI : MonoBehaviour
         {
             NewsIcon.isEnabled = true;
 
-            int num = MonoSingleton<UserDataModel>.GetInstance.newslist.GetNotReadCount();
+            int unreadCount = MonoSingleton<UserDataModel>.GetInstance.newslist.GetNotReadCount();
             // Counts above 99 show "99+" at width 88; two digits use 66, one digit 44, and zero
             // hides the badge.
-            if(num > 99)
+            if(unreadCount > 99)
             {
                 BadgeBackground.gameObject.SetActive(true);
                 BadgeBackground.SetDimensions(88, BadgeBackground.height);
                 BadgeNum.text = "99+";
             }
-            else if(num > 9)
+            else if(unreadCount > 9)
             {
                 BadgeBackground.gameObject.SetActive(true);
                 BadgeBackground.SetDimensions(66, BadgeBackground.height);
-                BadgeNum.text = num.ToString();
+                BadgeNum.text = unreadCount.ToString();
             }
-            else if(num > 0)
+            else if(unreadCount > 0)
             {
                 BadgeBackground.gameObject.SetActive(true);
                 BadgeBackground.SetDimensions(44, BadgeBackground.height);
-                BadgeNum.text = num.ToString();
+                BadgeNum.text = unreadCount.ToString();
             }
             else
             {

@@ -84,21 +84,21 @@ public class StudioStampLibrary : ALibrary
 		List<string>.Enumerator enumerator = UserData.SpriteStampPackages.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
-			string current = enumerator.Current;
-			SpriteStampPackage spriteStampPackage = LoadPackage<SpriteStampPackage>("Packages/SpriteStampPackages/", current);
+			string packageName = enumerator.Current;
+			SpriteStampPackage spriteStampPackage = LoadPackage<SpriteStampPackage>("Packages/SpriteStampPackages/", packageName);
 			if (spriteStampPackage != null && spriteStampPackage.Frames != null)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate(StampCategoryPrefab.gameObject);
-				gameObject.transform.parent = StampCategoryGrid.transform;
-				gameObject.transform.localScale = Vector3.one;
-				SpriteStampCategory component = gameObject.GetComponent<SpriteStampCategory>();
-				component.Package = spriteStampPackage;
-				component.Icon.mainTexture = spriteStampPackage.CategoryIconTexture;
+				GameObject newCategoryObj = UnityEngine.Object.Instantiate(StampCategoryPrefab.gameObject);
+				newCategoryObj.transform.parent = StampCategoryGrid.transform;
+				newCategoryObj.transform.localScale = Vector3.one;
+				SpriteStampCategory newCategory = newCategoryObj.GetComponent<SpriteStampCategory>();
+				newCategory.Package = spriteStampPackage;
+				newCategory.Icon.mainTexture = spriteStampPackage.CategoryIconTexture;
 				// Index equals the position in StampCategories, so it stays valid only while
 				// categories are rebuilt from scratch in this order.
-				component.GetComponent<UIEventDispatcher>().Index = StampCategories.Count;
-				component.GetComponent<UIEventDispatcher>().OnClick += OnClick_Category;
-				StampCategories.Add(component);
+				newCategory.GetComponent<UIEventDispatcher>().Index = StampCategories.Count;
+				newCategory.GetComponent<UIEventDispatcher>().OnClick += OnClick_Category;
+				StampCategories.Add(newCategory);
 			}
 		}
 		StampCategoryGrid.Reposition();
@@ -119,15 +119,15 @@ public class StudioStampLibrary : ALibrary
 	/// </summary>
 	private void doRadioButtonCheck(GameObject buttonHolder)
 	{
-		UIButton component = buttonHolder.GetComponent<UIButton>();
+		UIButton buttonObj = buttonHolder.GetComponent<UIButton>();
 		if (SelectedButton != null)
 		{
 			SelectedButton.normalSprite = SelectedButton.disabledSprite;
 			SelectedButton = null;
 		}
-		component.disabledSprite = component.normalSprite;
-		component.normalSprite = component.pressedSprite;
-		SelectedButton = component;
+		buttonObj.disabledSprite = buttonObj.normalSprite;
+		buttonObj.normalSprite = buttonObj.pressedSprite;
+		SelectedButton = buttonObj;
 	}
 
 	public void OnClick_Category(int categoryIndex)
@@ -226,29 +226,29 @@ public class StudioStampLibrary : ALibrary
 
 	private void addNewTempalate(Texture StampTexture)
 	{
-		GameObject gameObject = TemplatePool.Get();
-		gameObject.SetActive(true);
-		gameObject.transform.parent = StampLibraryGrid.transform;
-		gameObject.transform.localScale = Vector3.one;
-		SpriteStampTemplate component = gameObject.GetComponent<SpriteStampTemplate>();
-		component.Stamp.mainTexture = StampTexture;
+		GameObject newTemplateObj = TemplatePool.Get();
+		newTemplateObj.SetActive(true);
+		newTemplateObj.transform.parent = StampLibraryGrid.transform;
+		newTemplateObj.transform.localScale = Vector3.one;
+		SpriteStampTemplate newTemplate = newTemplateObj.GetComponent<SpriteStampTemplate>();
+		newTemplate.Stamp.mainTexture = StampTexture;
 		if (ClickCategory == CategoryTextStamp)
 		{
-			component.Stamp.width = ScaleSize;
-			component.TargetFrame.width = ScaleSize;
+			newTemplate.Stamp.width = ScaleSize;
+			newTemplate.TargetFrame.width = ScaleSize;
 		}
 		else
 		{
-			component.Stamp.width = DefaultSize;
-			component.TargetFrame.width = DefaultSize;
+			newTemplate.Stamp.width = DefaultSize;
+			newTemplate.TargetFrame.width = DefaultSize;
 		}
-		UIEventDispatcher component2 = component.GetComponent<UIEventDispatcher>();
+		UIEventDispatcher dispatcher = newTemplate.GetComponent<UIEventDispatcher>();
 		// Index is the template's position in StampTemplates; ResetEvent clears the handler from
 		// the template's previous pooled use so one click does not fire twice.
-		component2.Index = StampTemplates.Count;
-		component2.ResetEvent();
-		component2.OnClick += OnClick_StampTemplate;
-		StampTemplates.Add(component);
+		dispatcher.Index = StampTemplates.Count;
+		dispatcher.ResetEvent();
+		dispatcher.OnClick += OnClick_StampTemplate;
+		StampTemplates.Add(newTemplate);
 	}
 
 	public void OnClick_StampTemplate(int templateIndex)
@@ -260,12 +260,12 @@ public class StudioStampLibrary : ALibrary
 		StampTemplate template = StampTemplates[templateIndex];
 		// The placed stamp is 240 wide normally and 480 in the wide category, twice the 135 and
 		// 260 library cell sizes in rough proportion.
-		int num = DefaultStampSize;
+		int stampWidth = DefaultStampSize;
 		if (ClickCategory == CategoryTextStamp)
 		{
-			num = ScaleStampSize;
+			stampWidth = ScaleStampSize;
 		}
-		SimpleSingleton<StudioStampManager>.GetInstance.SetStampWidth(num);
+		SimpleSingleton<StudioStampManager>.GetInstance.SetStampWidth(stampWidth);
 		SimpleSingleton<StudioStampManager>.GetInstance.GenerateStamp(template);
 		// Closes every library panel once the stamp is placed.
 		SimpleSingleton<LibraryController>.GetInstance.DisableAllLibraries();

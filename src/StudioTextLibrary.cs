@@ -105,24 +105,24 @@ public class StudioTextLibrary : ALibrary
 		if (library != CurrentLibrary)
 		{
 			DeactivateAllLibraries();
-			GameObject gameObject = null;
+			GameObject libraryHolder = null;
 			GameObject buttonHolder = null;
 			switch (library)
 			{
 			case StudioTextLibrary.TextLibraries.TextColor:
-				gameObject = ColorLibraryHolder;
+				libraryHolder = ColorLibraryHolder;
 				buttonHolder = ColorButton;
 				break;
 			case StudioTextLibrary.TextLibraries.TextFont:
-				gameObject = FontLibraryHolder;
+				libraryHolder = FontLibraryHolder;
 				buttonHolder = FontButton;
 				break;
 			}
 			// None (or any unknown value) leaves both panels hidden and CurrentLibrary at None.
-			if ((bool)gameObject)
+			if ((bool)libraryHolder)
 			{
 				doRadioButtonCheck(buttonHolder);
-				gameObject.SetActive(true);
+				libraryHolder.SetActive(true);
 				CurrentLibrary = library;
 			}
 		}
@@ -139,7 +139,7 @@ public class StudioTextLibrary : ALibrary
 
 	private void doRadioButtonCheck(GameObject buttonHolder)
 	{
-		UIButton component = buttonHolder.GetComponent<UIButton>();
+		UIButton buttonObj = buttonHolder.GetComponent<UIButton>();
 		if (SelectedButton != null)
 		{
 			// disabledSprite holds the button's own normal sprite while it is selected, so this
@@ -147,9 +147,9 @@ public class StudioTextLibrary : ALibrary
 			SelectedButton.normalSprite = SelectedButton.disabledSprite;
 			SelectedButton = null;
 		}
-		component.disabledSprite = component.normalSprite;
-		component.normalSprite = component.pressedSprite;
-		SelectedButton = component;
+		buttonObj.disabledSprite = buttonObj.normalSprite;
+		buttonObj.normalSprite = buttonObj.pressedSprite;
+		SelectedButton = buttonObj;
 	}
 
 	public void OnClick_Color()
@@ -172,27 +172,27 @@ public class StudioTextLibrary : ALibrary
 
 	private void addColorToTemplate(Color color)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(ColorTemplatePrefab.gameObject) as GameObject;
-		gameObject.transform.parent = ColorTemplateGrid.transform;
-		gameObject.transform.localScale = Vector3.one;
-		TextColorTemplate component = gameObject.GetComponent<TextColorTemplate>();
-		component.ColorSprite.color = color;
-		component.Color = color;
+		GameObject newTemplateObj = UnityEngine.Object.Instantiate(ColorTemplatePrefab.gameObject) as GameObject;
+		newTemplateObj.transform.parent = ColorTemplateGrid.transform;
+		newTemplateObj.transform.localScale = Vector3.one;
+		TextColorTemplate newTemplate = newTemplateObj.GetComponent<TextColorTemplate>();
+		newTemplate.ColorSprite.color = color;
+		newTemplate.Color = color;
 		// The index equals the list position. The list is cleared before rebuilding, so indices
 		// start at 0.
-		component.GetComponent<UIEventDispatcher>().Index = TextColorTemplates.Count;
-		component.GetComponent<UIEventDispatcher>().OnClick += OnClick_ColorTemplate;
-		TextColorTemplates.Add(component);
+		newTemplate.GetComponent<UIEventDispatcher>().Index = TextColorTemplates.Count;
+		newTemplate.GetComponent<UIEventDispatcher>().OnClick += OnClick_ColorTemplate;
+		TextColorTemplates.Add(newTemplate);
 	}
 
 	private void RegenerateColorTemplates()
 	{
 		base.IsBuildingTemplates = true;
 		DestroyColorTemplates();
-		foreach (string textColorPackage in UserData.TextColorPackages)
+		foreach (string packageName in UserData.TextColorPackages)
 		{
-			TextColorPackage textColorPackage2 = ALibrary.LoadPackage<TextColorPackage>("Packages/TextColorPackages/", textColorPackage);
-			foreach (Color color in textColorPackage2.Colors)
+			TextColorPackage textColorPackage = ALibrary.LoadPackage<TextColorPackage>("Packages/TextColorPackages/", packageName);
+			foreach (Color color in textColorPackage.Colors)
 			{
 				addColorToTemplate(color);
 			}
@@ -234,28 +234,28 @@ public class StudioTextLibrary : ALibrary
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(FontTemplatePrefab.gameObject) as GameObject;
-		gameObject.transform.parent = FontTemplateGrid.transform;
-		gameObject.transform.localScale = Vector3.one;
-		TextFontTemplate component = gameObject.GetComponent<TextFontTemplate>();
-		component.Label.trueTypeFont = font;
-		component.Label.text = DefaultLabel;
-		component.CautionLabel.enabled = false;
+		GameObject newTemplateObj = UnityEngine.Object.Instantiate(FontTemplatePrefab.gameObject) as GameObject;
+		newTemplateObj.transform.parent = FontTemplateGrid.transform;
+		newTemplateObj.transform.localScale = Vector3.one;
+		TextFontTemplate newTemplate = newTemplateObj.GetComponent<TextFontTemplate>();
+		newTemplate.Label.trueTypeFont = font;
+		newTemplate.Label.text = DefaultLabel;
+		newTemplate.CautionLabel.enabled = false;
 		if (CheckIndex >= ChangeLabelIndex)
 		{
-			component.Label.text = ChangeLabel;
-			component.CautionLabel.enabled = true;
+			newTemplate.Label.text = ChangeLabel;
+			newTemplate.CautionLabel.enabled = true;
 		}
-		component.CheckSprite.enabled = false;
+		newTemplate.CheckSprite.enabled = false;
 		// Only the template using CurrentFont is checked. It becomes SelectedFontButton.
-		if (component.Label.trueTypeFont == CurrentFont)
+		if (newTemplate.Label.trueTypeFont == CurrentFont)
 		{
-			component.CheckSprite.enabled = true;
-			doFontCheckButtonCheck(component);
+			newTemplate.CheckSprite.enabled = true;
+			doFontCheckButtonCheck(newTemplate);
 		}
-		component.GetComponent<UIEventDispatcher>().Index = TextFontTemplates.Count;
-		component.GetComponent<UIEventDispatcher>().OnClick += OnClick_FontTemplate;
-		TextFontTemplates.Add(component);
+		newTemplate.GetComponent<UIEventDispatcher>().Index = TextFontTemplates.Count;
+		newTemplate.GetComponent<UIEventDispatcher>().OnClick += OnClick_FontTemplate;
+		TextFontTemplates.Add(newTemplate);
 	}
 
 	private void RegenerateFontTemplates()
@@ -264,9 +264,9 @@ public class StudioTextLibrary : ALibrary
 		DestroyFontTemplates();
 		// The default font is always template 0.
 		addFontToTemplate(DefaultFont);
-		foreach (string fontPackage in UserData.FontPackages)
+		foreach (string packageName in UserData.FontPackages)
 		{
-			TextFontPackage textFontPackage = ALibrary.LoadPackage<TextFontPackage>("Packages/FontPackages/", fontPackage);
+			TextFontPackage textFontPackage = ALibrary.LoadPackage<TextFontPackage>("Packages/FontPackages/", packageName);
 			if (!(textFontPackage != null) || textFontPackage.Fonts == null)
 			{
 				// Skipped packages do not advance CheckIndex.
