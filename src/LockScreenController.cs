@@ -168,17 +168,17 @@ public class ModelLibrary : ALibrary {
           Object.Instantiate(ModelCategoryPrefab.gameObject) as GameObject;
         newCategoryObj.transform.parent = ModelCategoryGrid.transform;
         newCategoryObj.transform.localScale = Vector3.one;
-        ModelCategory newTemplate = newCategoryObj.GetComponent<ModelCategory>();
-        newTemplate.Package = package;
+        ModelCategory newCategory = newCategoryObj.GetComponent<ModelCategory>();
+        newCategory.Package = package;
 
-        newTemplate.CategoryIcon.mainTexture = package.CategoryIconTexture;
+        newCategory.CategoryIcon.mainTexture = package.CategoryIconTexture;
 
-        newTemplate.GetComponent<UIEventDispatcher>().Index =
+        newCategory.GetComponent<UIEventDispatcher>().Index =
           ModelCategories.Count;
-        newTemplate.GetComponent<UIEventDispatcher>().OnClick +=
+        newCategory.GetComponent<UIEventDispatcher>().OnClick +=
           OnClick_Category;
 
-        ModelCategories.Add(newTemplate);
+        ModelCategories.Add(newCategory);
       }
     }
     ModelCategoryGrid.Reposition();
