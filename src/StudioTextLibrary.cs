@@ -119,7 +119,7 @@ public class StudioTextLibrary : ALibrary
 				break;
 			}
 			// None (or any unknown value) leaves both panels hidden and CurrentLibrary at None.
-			if ((bool)libraryHolder)
+			if (libraryHolder)
 			{
 				doRadioButtonCheck(buttonHolder);
 				libraryHolder.SetActive(true);
