@@ -38,7 +38,7 @@ public class PicPreviewController : MonoBehaviour
 
         // The texture is allocated once and reused; LoadImageIntoTexture resizes it to each
         // picture it loads.
-        previewTexture = new Texture2D(1280, 720);
+        previewTexture = new Texture2D(Constants.TargetWidth, Constants.TargetHeight);
     }
 
     #endregion MonoBehaviour Functions
