@@ -81,10 +81,8 @@ public class StudioStampLibrary : ALibrary
 	{
 		IsBuildingCategories = true;
 		DestroyAllStampCategories();
-		List<string>.Enumerator enumerator = UserData.SpriteStampPackages.GetEnumerator();
-		while (enumerator.MoveNext())
+		foreach (string packageName in UserData.SpriteStampPackages)
 		{
-			string packageName = enumerator.Current;
 			SpriteStampPackage spriteStampPackage = LoadPackage<SpriteStampPackage>("Packages/SpriteStampPackages/", packageName);
 			if (spriteStampPackage != null && spriteStampPackage.Frames != null)
 			{

@@ -267,7 +267,7 @@ public class StudioTextLibrary : ALibrary
 		foreach (string packageName in UserData.FontPackages)
 		{
 			TextFontPackage textFontPackage = ALibrary.LoadPackage<TextFontPackage>("Packages/FontPackages/", packageName);
-			if (!(textFontPackage != null) || textFontPackage.Fonts == null)
+			if (textFontPackage == null || textFontPackage.Fonts == null)
 			{
 				// Skipped packages do not advance CheckIndex.
 				continue;
