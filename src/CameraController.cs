@@ -302,10 +302,10 @@ public class CameraController : MonoBehaviour {
 		{
 			col.enabled = active;
 
-			var buttonCmApps = col.GetComponents<UIButton>();
-			foreach (var buttonCmApp in buttonCmApps) 
+			var buttons = col.GetComponents<UIButton>();
+			foreach (var button in buttons) 
 			{
-				buttonCmApp.state = active ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled;
+				button.state = active ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled;
 			}
 		}
 	}
