@@ -15,7 +15,7 @@ public class PenLibrary : ALibrary
 	private UIButton SelectedButton;
 	
 	private List<PenCategory> PenCategories = new List<PenCategory>();
-	private List<PenColorTemplate> TextColorTemplates = new List<PenColorTemplate>();
+	private List<PenColorTemplate> ColorTemplates = new List<PenColorTemplate>();
 	private int CurrentCategoryIndex = -1;
 	private PoolSystem TemplatePool = new PoolSystem();
 	
@@ -33,9 +33,9 @@ public class PenLibrary : ALibrary
 	/// </summary>
 	private void DestroyAllCategories()
 	{
-		foreach (PenCategory obj in PenCategories)
+		foreach (PenCategory category in PenCategories)
 		{
-			Destroy(obj.gameObject);
+			Destroy(category.gameObject);
 		}
 		PenCategories.Clear();
 		CurrentCategoryIndex = -1;
@@ -50,17 +50,17 @@ public class PenLibrary : ALibrary
 		{
 			// Packages that fail to load are skipped, so a button's dispatcher Index matches its
 			// position in PenCategories, not in UserData.PenPackages.
-			PenPackage textureCategoryButton = LoadPackage<PenPackage>("Packages/PenPackages/", package);
+			PenPackage penPackage = LoadPackage<PenPackage>("Packages/PenPackages/", package);
 			
-			if (textureCategoryButton != null)
+			if (penPackage != null)
 			{
 				GameObject newCategoryObj = GameObject.Instantiate(PenCategoryPrefab.gameObject) as GameObject;
 				newCategoryObj.transform.parent = PenCategoryGrid.transform;
 				newCategoryObj.transform.localScale = Vector3.one;
 				
 				PenCategory newTemplate = newCategoryObj.GetComponent<PenCategory>();
-				newTemplate.Package = textureCategoryButton;
-				newTemplate.CategoryIcon.mainTexture = textureCategoryButton.CategoryIconTexture;
+				newTemplate.Package = penPackage;
+				newTemplate.CategoryIcon.mainTexture = penPackage.CategoryIconTexture;
 
 				newTemplate.GetComponent<UIEventDispatcher>().Index = PenCategories.Count;
 				newTemplate.GetComponent<UIEventDispatcher>().OnClick += OnClick_Category;
@@ -149,11 +149,11 @@ public class PenLibrary : ALibrary
 	/// </summary>
 	private void DestroyColorTemplates()
 	{
-		foreach (PenColorTemplate obj in TextColorTemplates)
+		foreach (PenColorTemplate template in ColorTemplates)
 		{
-			obj.gameObject.SetActive(false);
+			template.gameObject.SetActive(false);
 		}
-		TextColorTemplates.Clear();
+		ColorTemplates.Clear();
 	}
 	
 	private void createNewTemplate(PenPackage.PenPackageElement packageElement, Color color, Color aroundColor, int colorIndex)
@@ -217,14 +217,14 @@ public class PenLibrary : ALibrary
 		
 		newTemplate.PackageElement = packageElement;
 
-		UIEventDispatcher eNewTemplate = newTemplate.GetComponent<UIEventDispatcher>();
-		// Index is the position in TextColorTemplates, which OnClick_ColorTemplate uses to look
+		UIEventDispatcher dispatcher = newTemplate.GetComponent<UIEventDispatcher>();
+		// Index is the position in ColorTemplates, which OnClick_ColorTemplate uses to look
 		// the template up.
-		eNewTemplate.Index = TextColorTemplates.Count;
-		eNewTemplate.ResetEvent();
-		eNewTemplate.OnClick += OnClick_ColorTemplate;
+		dispatcher.Index = ColorTemplates.Count;
+		dispatcher.ResetEvent();
+		dispatcher.OnClick += OnClick_ColorTemplate;
 		
-		TextColorTemplates.Add(newTemplate);
+		ColorTemplates.Add(newTemplate);
 	}
 	
 	// add package to Color list.
@@ -283,12 +283,12 @@ public class PenLibrary : ALibrary
 	}
 	public void OnClick_ColorTemplate(int colorIndex)
 	{
-		if (colorIndex < 0 || colorIndex >= TextColorTemplates.Count)
+		if (colorIndex < 0 || colorIndex >= ColorTemplates.Count)
 		{
 			return;
 		}
 		
-		PenColorTemplate template = TextColorTemplates[colorIndex];
+		PenColorTemplate template = ColorTemplates[colorIndex];
 
 		// The pen settings are applied from the template before the libraries are closed and the
 		// pen is activated.
