@@ -104,7 +104,7 @@ public class Request
 
     private void OnDone( HTTP.Request finishedRequest )
     {
-        if (finishedRequest.response == null || finishedRequest.response.status != 200 )
+        if (finishedRequest.response == null || finishedRequest.response.status != Constants.Response_Status_OK )
         {
             if ( finishedRequest.exception == null )
             {
