@@ -113,7 +113,7 @@ public class WorldLoader : MonoSingleton<WorldLoader> {
 		NextScene = sceneName;
 
 		ForceNotReady();
-		yield return MonoSingleton<ScreenTransition>.GetInstance.LaunchTransition(true,useFade ? 0.1f : 0 );
+		yield return MonoSingleton<ScreenTransition>.GetInstance.LaunchTransition(true,useFade ? ScreenTransition.DefaultFadeDelay : 0 );
 
 		PrevScene = Application.loadedLevelName;
 
@@ -149,7 +149,7 @@ public class WorldLoader : MonoSingleton<WorldLoader> {
 		}
 		if( MonoSingleton<ScreenTransition>.GetInstance.IsInTransition == false ) {
 			//play with fade in effect
-			MonoSingleton<ScreenTransition>.GetInstance.LaunchTransition( false, 0.1f );
+			MonoSingleton<ScreenTransition>.GetInstance.LaunchTransition( false, ScreenTransition.DefaultFadeDelay );
 		}
 		SetReady();
 		isWaitingLock = false;
