@@ -85,12 +85,12 @@ public class SystemDataModel
         {
             // -1 marks both a missing and an unparsable setting, so callers cannot tell the two
             // apart.
-            return -1;
+            return Constants.RET_NO_DATA;
         }
         int value = 0;
         if( !int.TryParse(SystemData[SysdataKeys[key]], out value ) )
         {
-            return -1;
+            return Constants.RET_NO_DATA;
         }
         return value;
     }
