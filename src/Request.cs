@@ -99,7 +99,7 @@ public class Request
         onRequestSuccess = onSuccess;
         onRequestFail = onFail;
 
-        return _request.Send(new System.Action<HTTP.Request>(OnDone));
+        return _request.Send(OnDone);
     }
 
     private void OnDone( HTTP.Request finishedRequest )
@@ -146,8 +146,7 @@ public class Request
 
     public AssetBundleCreateRequest GetAssetBundle()
     {
-        AssetBundleCreateRequest abcr = _request.response.AssetBundleCreateRequest();
-        return abcr;
+        return _request.response.AssetBundleCreateRequest();
     }
 
     private static string GetMethodName( RequestMethod method )
