@@ -58,14 +58,14 @@ public class PenLibrary : ALibrary
 				newCategoryObj.transform.parent = PenCategoryGrid.transform;
 				newCategoryObj.transform.localScale = Vector3.one;
 				
-				PenCategory newTemplate = newCategoryObj.GetComponent<PenCategory>();
-				newTemplate.Package = penPackage;
-				newTemplate.CategoryIcon.mainTexture = penPackage.CategoryIconTexture;
+				PenCategory newCategory = newCategoryObj.GetComponent<PenCategory>();
+				newCategory.Package = penPackage;
+				newCategory.CategoryIcon.mainTexture = penPackage.CategoryIconTexture;
 
-				newTemplate.GetComponent<UIEventDispatcher>().Index = PenCategories.Count;
-				newTemplate.GetComponent<UIEventDispatcher>().OnClick += OnClick_Category;
+				newCategory.GetComponent<UIEventDispatcher>().Index = PenCategories.Count;
+				newCategory.GetComponent<UIEventDispatcher>().OnClick += OnClick_Category;
 				
-				PenCategories.Add(newTemplate);
+				PenCategories.Add(newCategory);
 			}
 		}
 		PenCategoryGrid.Reposition();

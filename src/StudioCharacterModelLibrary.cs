@@ -67,20 +67,20 @@ public class StudioCharacterModelLibrary : ALibrary {
           Object.Instantiate(StampCategoryPrefab.gameObject) as GameObject;
         newCategoryObj.transform.parent = StampCategoryGrid.transform;
         newCategoryObj.transform.localScale = Vector3.one;
-        SpriteCharacterModelCategory newTemplate =
+        SpriteCharacterModelCategory newCategory =
           newCategoryObj.GetComponent<SpriteCharacterModelCategory>();
-        newTemplate.Package = package;
+        newCategory.Package = package;
 
-        newTemplate.CategoryIcon.spriteName = CategoryIconSpriteName;
+        newCategory.CategoryIcon.spriteName = CategoryIconSpriteName;
 
         // The dispatcher index is the button's position in StampCategories, and OnClick_Category
         // uses it as the list index.
-        newTemplate.GetComponent<UIEventDispatcher>().Index =
+        newCategory.GetComponent<UIEventDispatcher>().Index =
           StampCategories.Count;
-        newTemplate.GetComponent<UIEventDispatcher>().OnClick +=
+        newCategory.GetComponent<UIEventDispatcher>().OnClick +=
           OnClick_Category;
 
-        StampCategories.Add(newTemplate);
+        StampCategories.Add(newCategory);
       }
     }
     StampCategoryGrid.Reposition();
@@ -306,17 +306,17 @@ public class StudioFrameLibrary : ALibrary {
           Object.Instantiate(FrameCategoryPrefab.gameObject) as GameObject;
         newCategoryObj.transform.parent = FrameCategoryGrid.transform;
         newCategoryObj.transform.localScale = Vector3.one;
-        FrameCategory newTemplate = newCategoryObj.GetComponent<FrameCategory>();
-        newTemplate.Package = package;
+        FrameCategory newCategory = newCategoryObj.GetComponent<FrameCategory>();
+        newCategory.Package = package;
 
-        newTemplate.TextureIcon.mainTexture = package.CategoryIconTexture;
+        newCategory.TextureIcon.mainTexture = package.CategoryIconTexture;
 
-        newTemplate.GetComponent<UIEventDispatcher>().Index =
+        newCategory.GetComponent<UIEventDispatcher>().Index =
           FrameCategories.Count;
-        newTemplate.GetComponent<UIEventDispatcher>().OnClick +=
+        newCategory.GetComponent<UIEventDispatcher>().OnClick +=
           OnClick_Category;
 
-        FrameCategories.Add(newTemplate);
+        FrameCategories.Add(newCategory);
       }
     }
     FrameCategoryGrid.Reposition();
