@@ -49,13 +49,11 @@ public class ShopContainer
             return;
         }
 
-        // The key 3 is the same value as ShopKind.ShopKindCharacter, so GetCharacterInfo finds
-        // these entries.
-        Items.Add(3, new List<ShopItemModel>());
+        Items.Add((int)ShopKind.ShopKindCharacter, new List<ShopItemModel>());
 
         ShopItemModel model1 = new ShopItemModel();
         model1.shop_id = 1;
-        model1.kind = 3;
+        model1.kind = (int)ShopKind.ShopKindCharacter;
         model1.name = "まる子";
         model1.description = string.Empty;
         model1.consume_type = 1;
@@ -76,11 +74,11 @@ public class ShopContainer
         goodsModel1.num = 1;
         model1.shop_goods.Add(goodsModel1);
 
-        Items[3].Add(model1);
+        Items[(int)ShopKind.ShopKindCharacter].Add(model1);
 
         ShopItemModel model2 = new ShopItemModel();
         model2.shop_id = 2;
-        model2.kind = 3;
+        model2.kind = (int)ShopKind.ShopKindCharacter;
         model2.name = "お姉ちゃん";
         model2.description = string.Empty;
         model2.consume_type = 1;
@@ -101,7 +99,7 @@ public class ShopContainer
         goodsModel2.num = 1;
         model2.shop_goods.Add(goodsModel2);
 
-        Items[3].Add(model2);
+        Items[(int)ShopKind.ShopKindCharacter].Add(model2);
     }
 
     public ShopItemModel GetCharacterInfo(string characterid)
