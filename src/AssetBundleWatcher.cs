@@ -16,7 +16,7 @@ public class AssetBundleWatcher : ADebugWatcher
     {
         GUILayout.BeginHorizontal();
 
-        var currPlayerPrefValue = (PlayerPrefs.GetInt(playerPref, (bool)currValue ? 1 : 0) == 1);
+        var currPlayerPrefValue = (PlayerPrefs.GetInt(playerPref, currValue ? 1 : 0) == 1);
 
         GUILayout.Label(label, GUILayout.MinWidth(MinLabelWidth));
         GUILayout.Label(currPlayerPrefValue.ToString());
