@@ -63,7 +63,7 @@ public class StudioStampManager : SimpleSingleton<StudioStampManager>
 	{
 		base.Awake();
 		SimpleSingleton<InputManager>.GetInstance.OnPressed += OnPress;
-		UICamera.onPress = (UICamera.BoolDelegate)Delegate.Combine(UICamera.onPress, new UICamera.BoolDelegate(OnPress_Always));
+		UICamera.onPress += OnPress_Always;
 	}
 
 	private void Start()
@@ -81,7 +81,7 @@ public class StudioStampManager : SimpleSingleton<StudioStampManager>
 		{
 			InputManager.GetInstance.OnPressed -= OnPress;
 		}
-		UICamera.onPress = (UICamera.BoolDelegate)Delegate.Remove(UICamera.onPress, new UICamera.BoolDelegate(OnPress_Always));
+		UICamera.onPress -= OnPress_Always;
 	}
 
 	public void SetStampWidth(int width)
