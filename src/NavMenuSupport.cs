@@ -31,7 +31,7 @@ public class NavMenuSupport : ANavMenu
         // Top inset scales with the shorter screen side; for example 1080 gives 120 * 1080 / 720 =
         // 180.
         int minLength = (Screen.height > Screen.width) ? Screen.width : Screen.height;
-        return new UniWebViewEdgeInsets(120 * minLength / 720, 0, 0, 0);
+        return new UniWebViewEdgeInsets(120 * minLength / Constants.TargetHeight, 0, 0, 0);
     }
 
     void OnLoadComplete(UniWebView webView, bool success, string errorMessage)

@@ -199,7 +199,7 @@ public class NetApiManager : MonoSingleton<NetApiManager>
     {
         switch (request.response.status)
         {
-            case 200:
+            case Constants.Response_Status_OK:
                 return true;
             case 400:
             case 403:

@@ -71,7 +71,7 @@ public abstract class Stamp : MonoBehaviour
 		float objScale = (isRotated ? getWidth() : getHeight());
 		// The UI is treated as 1280 units wide, so its height follows the aspect ratio; for
 		// example a 720x1280 screen gives 1280/0.5625, about 2276 units.
-		float screenHeight = 1280f / (NGUITools.screenSize.x / NGUITools.screenSize.y);
+		float screenHeight = Constants.TargetWidth / (NGUITools.screenSize.x / NGUITools.screenSize.y);
 		// The border is given in the target's local frame, so the parent offset is subtracted.
 		float borderPos = (checkUp ? screenHeight / -2f : screenHeight / 2f) - localTransform.localPosition.y;
 		float objectBorder = TargetTransform.localPosition.y + ((objScale / 2) * (checkUp ? -1 : 1));

@@ -93,7 +93,7 @@ public class StudioStampManager : SimpleSingleton<StudioStampManager>
 	{
 		// Each depth step moves the widget 1000 units toward the camera, so depth 3 gives z =
 		// -3000.
-		widget.transform.localPosition = Vector3.zero + Vector3.forward * -1000f * depth;
+		widget.transform.localPosition = Vector3.zero + Vector3.forward * Stamp.DepthZDistance * depth;
 	}
 
 	private GameObject GetStampPrefabForType(StampTypes type)

@@ -132,7 +132,7 @@ namespace Models
         public bool IsTutorialFinished()
         {
             // Finished only at exactly 999; every other value counts as unfinished.
-            return (tutorial == 999);
+            return (tutorial == Constants.TUTORIAL_FINISH);
         }
     }
 }
