@@ -137,39 +137,39 @@ public class StudioStampManager : SimpleSingleton<StudioStampManager>
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate(stampPrefabForType);
-		gameObject.transform.parent = StampHolder;
-		gameObject.transform.position = StampDefaultPosition.position;
-		gameObject.transform.localScale = Vector3.one;
-		Stamp component = gameObject.GetComponent<Stamp>();
-		component.TargetTransform.localPosition = Vector3.zero;
-		component.StampTransform.localPosition = Vector3.zero;
-		component.CopyStamp(stampTemplate);
-		component.SetSpriteWidth(StampWidth);
-		component.SetDepth(GetNextDepth());
-		Stamps.Add(component);
+		GameObject stampObject = UnityEngine.Object.Instantiate(stampPrefabForType);
+		stampObject.transform.parent = StampHolder;
+		stampObject.transform.position = StampDefaultPosition.position;
+		stampObject.transform.localScale = Vector3.one;
+		Stamp stamp = stampObject.GetComponent<Stamp>();
+		stamp.TargetTransform.localPosition = Vector3.zero;
+		stamp.StampTransform.localPosition = Vector3.zero;
+		stamp.CopyStamp(stampTemplate);
+		stamp.SetSpriteWidth(StampWidth);
+		stamp.SetDepth(GetNextDepth());
+		Stamps.Add(stamp);
 		// Recorded before SetTarget so the add entry comes ahead of any transform entry for this
 		// stamp.
-		HistoryController.GetInstance.AddAction(HistoryController.ActionTypes.Add, component);
-		SetTarget(component);
+		HistoryController.GetInstance.AddAction(HistoryController.ActionTypes.Add, stamp);
+		SetTarget(stamp);
 	}
 
 	public void DestroyAllStamps()
 	{
-		int num = 0;
+		int index = 0;
 		// Index advances only when a stamp is kept, because RemoveAt shifts the next stamp into
 		// the same slot.
-		while (Stamps.Count > num)
+		while (Stamps.Count > index)
 		{
-			Stamp stamp = Stamps[num];
+			Stamp stamp = Stamps[index];
 			if (stamp.CanBeDeleted)
 			{
-				Stamps.RemoveAt(num);
+				Stamps.RemoveAt(index);
 				UnityEngine.Object.Destroy(stamp.gameObject);
 			}
 			else
 			{
-				num++;
+				index++;
 			}
 		}
 	}
@@ -250,28 +250,28 @@ public class StudioStampManager : SimpleSingleton<StudioStampManager>
 	{
 		bool result = false;
 		Ray ray = UICamera.mainCamera.ScreenPointToRay(Input.mousePosition);
-		RaycastHit[] array = Physics.RaycastAll(ray, float.MaxValue, 1 << Constants.Layer_Stamps);
-		if (array.Length > 0)
+		RaycastHit[] hits = Physics.RaycastAll(ray, float.MaxValue, 1 << Constants.Layer_Stamps);
+		if (hits.Length > 0)
 		{
 			Stamp stamp = null;
-			RaycastHit[] array2 = array;
+			RaycastHit[] array2 = hits;
 			foreach (RaycastHit raycastHit in array2)
 			{
 				if (raycastHit.collider.attachedRigidbody != null)
 				{
-					Stamp component = raycastHit.collider.attachedRigidbody.GetComponent<Stamp>();
-					if (component != null)
+					Stamp hitStamp = raycastHit.collider.attachedRigidbody.GetComponent<Stamp>();
+					if (hitStamp != null)
 					{
 						// Picks the hit stamp with the lowest z, the frontmost given
 						// SetDepthPosition; a hit on the last selected stamp that is not in Stamps
 						// still wins at once.
-						if (Stamps.Contains(component) && (stamp == null || component.TargetTransform.position.z < stamp.TargetTransform.position.z))
+						if (Stamps.Contains(hitStamp) && (stamp == null || hitStamp.TargetTransform.position.z < stamp.TargetTransform.position.z))
 						{
-							stamp = component;
+							stamp = hitStamp;
 						}
-						else if (LastStampTarget == component)
+						else if (LastStampTarget == hitStamp)
 						{
-							stamp = component;
+							stamp = hitStamp;
 							break;
 						}
 					}
