@@ -234,8 +234,7 @@ public class StudioStampManager : SimpleSingleton<StudioStampManager>
 		}
 		if (pressed && CurrentStampTarget == null)
 		{
-			bool flag = trySwitchTarget();
-			if (!flag || CurrentStampTarget == PictureStamp)
+			if (!trySwitchTarget() || CurrentStampTarget == PictureStamp)
 			{
 				if (LastStampTarget != null)
 				{
@@ -254,8 +253,7 @@ public class StudioStampManager : SimpleSingleton<StudioStampManager>
 		if (hits.Length > 0)
 		{
 			Stamp stamp = null;
-			RaycastHit[] array2 = hits;
-			foreach (RaycastHit raycastHit in array2)
+			foreach (RaycastHit raycastHit in hits)
 			{
 				if (raycastHit.collider.attachedRigidbody != null)
 				{
