@@ -35,7 +35,7 @@ public class CropSceneController : ASceneController
 
         DialogManager.OpenLoadingWindow();
         // Owned here and destroyed in OnDestroy; the UITexture reference is cleared first.
-        PicTexture = new Texture2D(1280, 720, TextureFormat.RGB24, false);
+        PicTexture = new Texture2D(Constants.TargetWidth, Constants.TargetHeight, TextureFormat.RGB24, false);
         CameraUtils.LoadPicture(PicTexture, PhotoTexture, SimpleSingleton<PictureData>.GetInstance.PathToEditPic, delegate { OnLoadFinished(); }, delegate { OnError_ClickOK(); });
     }
 

@@ -43,7 +43,7 @@ public class StudioSceneController : ASceneController
     {
         SetUIVisibility(false);
         // Replaced by the merged capture in Merge_IE, and destroyed in OnDestroy.
-        PicTexture = new Texture2D(1280, 720, TextureFormat.RGB24, false);
+        PicTexture = new Texture2D(Constants.TargetWidth, Constants.TargetHeight, TextureFormat.RGB24, false);
         CameraUtils.LoadPicture(PicTexture, TextureObj, SimpleSingleton<PictureData>.GetInstance.PathToEditPic, delegate { OnLoadingFinished(); }, delegate { OnError_ClickOK(); });
     }
 
