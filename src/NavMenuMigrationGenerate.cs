@@ -69,7 +69,7 @@ public class NavMenuMigrationGenerate : ANavMenu {
 
         // Any nonzero result counts as failure and leaves both the label and the saved code
         // unchanged.
-        if (result != 0)
+        if (result != NetApiConst.NET_RESULT_SUCCESS)
         {
             DialogManager.OpenOKDialogWindow(Localization.Get("StudioShop_OnProductListError"), null, string.Empty);
             return;
