@@ -38,7 +38,7 @@ public class GeneralInfosWatcher : ADebugWatcher
         GUILayout.BeginVertical("Box");
         GUILayout.Label("General Infos", DebugMenu.Instance.TitleStyle);
         GUILayout.Label("Current scene : " + Application.loadedLevelName);
-        GUILayout.Label("Version : 0.0.26");
+        GUILayout.Label("Version : " + VersionHolder.Version);
         GUILayout.Label("FPS : " + getStringForFPS((int)fps));
         GUILayout.Label("TextureCount : " + textureCount.ToString());
         GUILayout.Label("TextureMemory : " + DebugMenu.GetStringForMemorySize(textureMemorySize));

@@ -16,7 +16,7 @@ public class MainSceneController : ASceneController
 
     private void Start()
     {
-        VersionLabel.text = "0.0.26";
+        VersionLabel.text = VersionHolder.Version;
         VersionLabel.enabled = Debug.isDebugBuild;
         SoundMaster.PlayMusic(Constants.BGM_TOP, true);
     }

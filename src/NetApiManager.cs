@@ -252,9 +252,9 @@ public class NetApiManager : MonoSingleton<NetApiManager>
         MonoSingleton<UserDataModel>.GetInstance.CurrentVersionInfo.Reset();
 
 
-        if ("0.0.26".Equals(result[VERSION_KEY].ToString()))	{ return 0; }
+        if (VersionHolder.Version.Equals(result[VERSION_KEY].ToString()))	{ return 0; }
 
-        string[] localVersions = "0.0.26".Split(new char[]{'.'});
+        string[] localVersions = VersionHolder.Version.Split(new char[]{'.'});
         string[] remoteVersions = result[VERSION_KEY].ToString().Split(new char[]{'.'});
 
         int versionCount = localVersions.Length > remoteVersions.Length ? remoteVersions.Length : localVersions.Length;
