@@ -22,12 +22,12 @@ public class NavMenuMigrationUse : ANavMenu
     void OnEnable()
     {
         NetApiManager api = MonoSingleton<NetApiManager>.GetInstance;
-        api.ApiResultEvent += new Action<string, int, object, Hashtable>(OnApiResult);
+        api.ApiResultEvent += OnApiResult;
     }
     void OnDisable()
     {
         NetApiManager api = MonoSingleton<NetApiManager>.GetInstance;
-        api.ApiResultEvent -= new Action<string, int, object, Hashtable>(OnApiResult);
+        api.ApiResultEvent -= OnApiResult;
     }
 
     protected override void OnMenuBeginShow()

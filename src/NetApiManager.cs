@@ -120,7 +120,7 @@ public class NetApiManager : MonoSingleton<NetApiManager>
                                       null,
                                       GetCookieString());
 
-        yield return request.Send(new System.Action<HTTP.Request>(OnSuccess), new System.Action<HTTP.Request>(OnFail));
+        yield return request.Send(OnSuccess, OnFail);
     }
 
     private void OnSuccess( HTTP.Request finishedRequest )
